@@ -1,0 +1,7 @@
+namespace ZenreNex
+{
+    public enum BuildType
+    {
+        QA, PROD
+    }
+}

@@ -1,0 +1,12 @@
+using ZenreNex.Data.BL;
+using System.Collections.Generic;
+namespace ZenreNex.Data
+{
+    /// <summary>
+    /// Wrapper whose property name has to match the JSON key for the list to deserialise.
+    /// </summary>
+    public class ErrorCodeCategoryListss
+    {
+        public List<ErrorCodeCategoryTable> ErrorCodeCategoryLists { get; set; }
+    }
+}

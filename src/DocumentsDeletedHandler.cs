@@ -1,0 +1,4 @@
+namespace ZenreNex
+{
+    public delegate void DocumentsDeletedHandler(object sender, DocumentsDeletedEventArgs e);
+}

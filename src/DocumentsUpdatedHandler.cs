@@ -1,0 +1,4 @@
+namespace ZenreNex
+{
+    public delegate void DocumentsUpdatedHandler(object sender, DocumentsUpdatedEventArgs e);
+}

@@ -1,0 +1,24 @@
+using Android.Util;
+using Java.Lang;
+
+namespace ZenreNex.Droid
+{
+    public class DSLoggerAndroid : ILogger
+    {
+        const string LOG_TAG = "ZenreNex";
+        public void LogDebug(string msg)
+        {
+            Log.Debug(LOG_TAG, msg);
+        }
+
+        public void LogInfo(string msg)
+        {
+            Log.Info(LOG_TAG, msg);
+        }
+
+        public void LogError(string msg)
+        {
+            Log.Error(LOG_TAG, msg);
+        }
+    }
+}

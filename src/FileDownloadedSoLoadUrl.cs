@@ -1,0 +1,4 @@
+namespace ZenreNex
+{
+    public delegate void FileDownloadedSoLoadUrl(string url);
+}

@@ -1,0 +1,7 @@
+namespace ZenreNex
+{
+    public interface IDeviceID
+    {
+        string GetUniqueID();
+    }
+}

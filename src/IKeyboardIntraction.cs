@@ -1,0 +1,7 @@
+namespace ZenreNex
+{
+	public interface IKeyboardIntraction
+    {
+		void HideKeyboard();
+	}
+}

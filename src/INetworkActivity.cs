@@ -1,0 +1,8 @@
+namespace ZenreNex
+{
+    public interface INetworkActivity
+    {
+        void OnStart();
+        void OnStop();
+    }
+}

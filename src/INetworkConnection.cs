@@ -1,0 +1,8 @@
+namespace ZenreNex
+{
+    public interface INetworkConnection
+    {
+        bool IsNetworkConnected { get; }
+        void CheckNetworkConnection();
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZenreNex
+{
+    public interface IShare
+    {
+        void ShareMsg(string msg);
+        void ShareMail(string sub, string body);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZenreNex
+{
+    public interface IShareTextCallback
+    {
+        void ShareSelectedText(string msg);
+    }
+}

@@ -1,0 +1,7 @@
+namespace ZenreNex
+{
+    public interface IVideoManager
+    {
+        void openVideo(string url);
+    }
+}

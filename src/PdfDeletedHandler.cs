@@ -1,0 +1,4 @@
+namespace ZenreNex
+{
+    public delegate void PdfDeletedHandler(object sender, PdfDeletedEventArgs e);
+}

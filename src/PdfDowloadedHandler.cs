@@ -1,0 +1,4 @@
+namespace ZenreNex
+{
+    public delegate void PdfDowloadedHandler(object sender, PdfDowloadedEventArgs e);
+}
