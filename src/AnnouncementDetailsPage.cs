@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using ZenreNex.Data.BL;
 using ZenreNex.Data;
-using ZenreNex.Data.DAL;
 
 namespace ZenreNex
 {
@@ -268,7 +267,7 @@ namespace ZenreNex
                 contentStack = new StackLayout
                 {
                     Spacing = 0,
-                    Padding = Miscelleneous.CommonPadding(paddingLeft: 0, paddingRight: 0, paddingBottom: 10),
+                    Padding = Miscelleneous.CommonPadding(left: 0, top: 0, right: 0, bottom: 10),
                     Children =
                     {
                         titleStack,

@@ -255,10 +255,7 @@ namespace ZenreNex
 				BackgroundColor = ColorCodes.VRF_CellColor;
 
 				//*** Title Label
-				titleStack = new CustomTitleStackLayout(this, title: "Contact us",
-													IsIconVisible: false,
-													IsProfileIconVisible: false,
-													IsTechWorks: false);
+				titleStack = new CustomTitleStackLayout(this, title: "Contact us");
 
 
 

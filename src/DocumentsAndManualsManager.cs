@@ -3,7 +3,6 @@ using Android.OS;
 using Android.Views;
 using ZenreNex.Data;
 using ZenreNex.Data.SL;
-using ZenreNex.View;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -27,7 +27,7 @@ namespace ZenreNex
         /// <summary>
         /// The fatal flag is passed through unchanged.
         /// </summary>
-        public static void Track_App_Exception(string ExceptionMessageToTrack, bool isFatalException)
+        public static void Track_App_Exception(string ExceptionMessageToTrack, bool isFatalException = false)
         {
             var service = DependencyService.Get<IGAService>();
             if (service != null)

@@ -811,7 +811,7 @@ namespace ZenreNex
                     break;
                 case (int)enMenus.TechnicalPubs:
                     GASCall.Track_App_Event(GAEventCategory.PageNavigation, "Home Menu - Documents And Manuals page");
-                    Navigation.PushAsync(new DocumentAndManuals(VRFConstants.DocumentsAndManualsPage, VRFConstants.TechnicalPublicationsPage));
+                    Navigation.PushAsync(new DocumentAndManuals(VRFConstants.DocumentsAndManualsPage, VRFConstants.TechnicalPublicationsPage, 0));
                     break;
                 case (int)enMenus.ErrorCodeLookup:
                     GASCall.Track_App_Event(GAEventCategory.PageNavigation, "Home Menu - ErroCode Lookup page");

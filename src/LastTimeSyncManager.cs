@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using ZenreNex.Data.BL;
 using System.Security.Cryptography;
-using ZenreNex.Data.DataManager;
-using Xamarin.Android.Net;
 using System.Threading;
 using System.Reflection;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using ZenreNex.Interfaces;
 using ZenreNex.Data;
 using Xamarin.Forms;
 using System.IO;

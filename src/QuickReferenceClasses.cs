@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Widget;
 using ZenreNex.Data;
 using ZenreNex.Data.SL;
-using ZenreNex.View;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -1,12 +1,9 @@
 using System;
 using System.Reflection;
 using ZenreNex.Data;
-using ZenreNex.Helpers;
-using ZenreNex.Services.Implementation;
-using ZenreNex.Services.Interface;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using ExtendedLabel = ZenreNex.Helpers.ExtendedLabel;
+using ExtendedLabel = ZenreNex.ExtendedLabel;
 
 namespace ZenreNex
 {

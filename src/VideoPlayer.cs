@@ -183,8 +183,4 @@ namespace ZenreNex
             return controlWidth;
         }
     }
-    public class AnnouncementLists
-    {
-        public List<AnnouncementTable> AnnouncementList { get; set; }
-    }
 }

@@ -818,7 +818,7 @@ namespace ZenreNex
                 System.Threading.Thread backgroundThread = new Thread(() =>
                 {
                     QRManager qrManager = new QRManager(databasePath);
-                    var result = qrManager.CheckQRMainAndSub(data);
+                    qrManager.CheckQRMainAndSub(data);
                     return;
 
                 });

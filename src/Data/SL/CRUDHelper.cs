@@ -4,7 +4,6 @@ using System.Net.Http;
 using System.Reflection;
 using System.Threading.Tasks;
 using ZenreNex.Data.BL;
-using ZenreNex.Data.TL;
 using Newtonsoft.Json;
 using SQLite;
 using Xamarin.Forms;
