@@ -340,7 +340,7 @@ namespace ZenreNex
         {
             get
             {
-                return buildType == BuildType.QA ? qaBaseUrl : prodBaseUrl;
+                return System.Environment.GetEnvironmentVariable("ZENRENEX_BASE_URL") ?? (buildType == BuildType.QA ? qaBaseUrl : prodBaseUrl);
             }
         }
 
