@@ -1,6 +1,7 @@
 using System;
 using Android.Graphics.Drawables;
 using Android.Util;
+using ZenreNex;
 using ZenreNex.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
