@@ -1,6 +1,7 @@
 // Stands in for the Android host's Xamarin.Forms.Platform.Android: Forms.Init, FormsApplicationActivity, renderers.
 using System;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -56,6 +57,18 @@ namespace Xamarin.Forms
             protected override void DisableTimer() => enabled = false;
         }
 
+        /// <summary>The app's files folder, for the image cache.</summary>
+        class AppStore : IIsolatedStorageFile
+        {
+            static string P(string path) => Path.Combine(global::Android.App.Application.Context.Folder, "files", path);
+            public Task CreateDirectoryAsync(string path) { Directory.CreateDirectory(P(path)); return Task.CompletedTask; }
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(P(path)));
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(P(path)));
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(P(path))));
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(P(path), mode, access, share));
+        }
+
         class PlatformServices : IPlatformServices
         {
             public bool IsInvokeRequired => !UiQueue.IsMainThread;
@@ -69,8 +82,8 @@ namespace Xamarin.Forms
             public Color GetNamedColor(string name) => Color.Default;
             public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) =>
                 size switch { NamedSize.Micro => 10, NamedSize.Small => 14, NamedSize.Medium => 17, NamedSize.Large => 22, NamedSize.Caption => 12, NamedSize.Title => 24, NamedSize.Header => 96, NamedSize.Body => 16, NamedSize.Subtitle => 16, _ => 14 };
-            public Task<System.IO.Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => new System.Net.Http.HttpClient().GetStreamAsync(uri, cancellationToken);
-            public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+            public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => new System.Net.Http.HttpClient().GetStreamAsync(uri, cancellationToken);
+            public IIsolatedStorageFile GetUserStoreForApplication() => new AppStore();
             public void OpenUriAction(Uri uri) => global::Android.App.Application.Opened(uri.ToString());
             public void StartTimer(TimeSpan interval, Func<bool> callback)
             {
@@ -107,18 +120,16 @@ namespace Xamarin.Forms.Platform.Android
         {
             this.application = application;
             Application.SetCurrentApplication(application);
-            Send("SendStart");
+            application.SendStart();
         }
 
-        protected override void OnPause() { base.OnPause(); paused = true; Send("SendSleep"); }
+        protected override void OnPause() { base.OnPause(); paused = true; application?.SendSleep(); }
 
         protected override void OnResume()
         {
             base.OnResume();
-            if (paused) { paused = false; Send("SendResume"); }
+            if (paused) { paused = false; application?.SendResume(); }
         }
-
-        void Send(string method) => typeof(Application).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic, Type.EmptyTypes)?.Invoke(application, null);
     }
 
     public class ElementChangedEventArgs<TElement> : EventArgs where TElement : Element
