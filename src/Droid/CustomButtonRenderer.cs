@@ -17,7 +17,7 @@ namespace ZenreNex.Droid
 		{
 			base.OnElementChanged(e);
 
-			var label = (ExtendedButton)Element;
+			var label = Element as ExtendedButton;
 			string ttfName = "fonts/font.ttf";
 			var context = Forms.Context as MainActivity;
 

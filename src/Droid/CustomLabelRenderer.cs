@@ -21,7 +21,7 @@ namespace ZenreNex.Droid
 		{
 			base.OnElementChanged(e);
 
-			var label = (ExtendedLabel)Element;
+			var label = Element as ExtendedLabel;
 
 			string ttfName = "fonts/font.ttf";
 			var context = Forms.Context as MainActivity;
@@ -30,7 +30,7 @@ namespace ZenreNex.Droid
 
 			Control.SetSingleLine(false);
 
-			var lines = label.NoOflines;
+			var lines = label != null ? label.NoOflines : -1;
 			if (lines != -1)
 				Control.SetMaxLines(lines);
 			Control.Typeface = tf;

@@ -5,6 +5,7 @@ using ZenreNex.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(ZenreNex.CustomProgressBar), typeof(ZenreNex.Droid.CustomProgressBarRendererAndroid))]
 namespace ZenreNex.Droid
 {
     public class CustomProgressBarRendererAndroid : ProgressBarRenderer

@@ -5,6 +5,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Android.Graphics;
 
+[assembly: ExportRenderer(typeof(ZenreNex.CustomWebViewDroid), typeof(ZenreNex.Droid.CustomWebViewRenderer))]
 namespace ZenreNex.Droid
 {
     public class CustomWebViewRenderer : WebViewRenderer

@@ -4,6 +4,7 @@ using Android.OS;
 using Android.Util;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(ZenreNex.Droid.DSAccessPDFsAndroid))]
 namespace ZenreNex.Droid
 {
     public class DSAccessPDFsAndroid : IFileManager

@@ -1,6 +1,7 @@
 using Android.Util;
 using Java.Lang;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ZenreNex.Droid.DSLoggerAndroid))]
 namespace ZenreNex.Droid
 {
     public class DSLoggerAndroid : ILogger

@@ -3,6 +3,7 @@ using Android.Net;
 using Android.Util;
 using Xamarin.Forms;
 
+[assembly: Dependency(typeof(ZenreNex.Droid.DSNetworkConnectionAndroid))]
 namespace ZenreNex.Droid
 {
     public class DSNetworkConnectionAndroid : INetworkConnection

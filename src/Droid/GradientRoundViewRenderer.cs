@@ -4,6 +4,7 @@ using Android.Content;
 using Xamarin.Forms;
 using ZenreNex.Droid;
 
+[assembly: ExportRenderer(typeof(ZenreNex.GradientRound), typeof(ZenreNex.Droid.GradientRoundViewRenderer))]
 namespace ZenreNex.Droid
 {
     public class GradientRoundViewRenderer : VisualElementRenderer<GradientRound>

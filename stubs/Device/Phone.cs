@@ -25,19 +25,22 @@ namespace ZenreNex.Device
         public readonly List<string> Opened = new List<string>();
         readonly List<AlertArguments> alerts = new List<AlertArguments>();
         readonly List<ActionSheetArguments> sheets = new List<ActionSheetArguments>();
+        /// <summary>Where the device prints what the phone opened.</summary>
+        public Action<string> Print = Console.WriteLine;
         Page shownPage;
-        string overlay;
 
         public Phone(string folder = null)
         {
             Folder = folder ?? Path.Combine(Path.GetTempPath(), "zenrenex-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
+            // The app's home; .NET's Personal folder (where the app keeps its SQLite files) is its Documents.
             System.Environment.SetEnvironmentVariable("HOME", Folder);
+            Directory.CreateDirectory(Path.Combine(Folder, "Documents"));
             Android.App.Application.Context = new Android.App.Application(Folder);
             Android.App.Application.Opened = s =>
             {
                 Opened.Add(s);
-                Console.WriteLine("opened: " + s);
+                Print("opened: " + s);
             };
             UiQueue.SetMainThread();
             Screen = new Screen(Attach);

@@ -1,6 +1,8 @@
 // The device's console: `ZenreNex.Device [app folder]`, then one command a line on standard input
-// (tap, type, enter, answer, back, wait, pause, resume, network off|on, quit); the screen is printed after each.
+// (tap, type, enter, answer, back, wait, pause, resume, network off|on, quit); the screen is printed after
+// each. What the app itself writes to the console goes to standard error, as a phone's log would.
 using System;
+using System.IO;
 
 namespace ZenreNex.Device
 {
@@ -8,22 +10,25 @@ namespace ZenreNex.Device
     {
         public static int Main(string[] args)
         {
+            TextWriter screen = Console.Out;
+            Console.SetOut(Console.Error);
             var phone = new Phone(args.Length > 0 ? args[0] : null);
-            Console.WriteLine("app folder: " + phone.Folder);
-            Console.Write(phone.Start());
+            phone.Print = screen.WriteLine;
+            screen.WriteLine("app folder: " + phone.Folder);
+            screen.Write(phone.Start());
             string line;
             while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             {
-                Console.WriteLine("> " + line);
+                screen.WriteLine("> " + line);
                 try
                 {
-                    Console.Write(phone.Do(line));
+                    screen.Write(phone.Do(line));
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("! " + ex.Message);
+                    screen.WriteLine("! " + ex.Message);
                 }
-                Console.WriteLine("----");
+                screen.WriteLine("----");
             }
             phone.Stop();
             return 0;

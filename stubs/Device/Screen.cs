@@ -52,9 +52,13 @@ namespace ZenreNex.Device
             if (taps != null && taps.Count > 0)
             {
                 Line(depth, Describe(view) ?? "(tap)", () => taps.ForEach(t => t.SendTapped(view)));
-                depth++;
                 if (Describe(view) != null)
                     return;
+                // A tapped container is named by what it shows, so `tap <text>` finds it.
+                int target = Targets.Count - 1, start = text.Length;
+                VisitChildren(element, depth + 1);
+                Targets[target] = ("(tap) " + text.ToString(start, text.Length - start), Targets[target].Tap, null);
+                return;
             }
             else
             {
@@ -77,6 +81,11 @@ namespace ZenreNex.Device
                     return;
                 }
             }
+            VisitChildren(element, depth);
+        }
+
+        void VisitChildren(Element element, int depth)
+        {
             switch (element)
             {
                 case NavigationPage navigation:

@@ -1,0 +1,15 @@
+#!/usr/bin/env bash
+# The start command: builds, starts the API stand-in (stubs/Server) on a free loopback port, runs the
+# device (stubs/Device) pointed at it, and stops the server when the device quits.
+# Usage: ./start.sh [app folder]   (commands on standard input, e.g. printf 'tap 1\nquit\n' | ./start.sh)
+set -euo pipefail
+cd "$(dirname "$0")"
+dotnet build -v q -nologo -clp:"ErrorsOnly;NoSummary" stubs/Server/Server.csproj >&2
+dotnet build -v q -nologo -clp:"ErrorsOnly;NoSummary" stubs/Device/Device.csproj >&2
+coproc SERVER { exec dotnet stubs/Server/bin/Debug/net10.0/ZenreNex.Server.dll </dev/null; }
+read -r _ url <&"${SERVER[0]}"
+export ZENRENEX_BASE_URL="${url}api/v1/GetInformation/"
+status=0
+dotnet stubs/Device/bin/Debug/net10.0/ZenreNex.Device.dll "$@" || status=$?
+kill "$SERVER_PID" 2>/dev/null || true
+exit $status
