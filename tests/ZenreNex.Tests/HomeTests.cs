@@ -1,0 +1,56 @@
+using Xunit;
+
+namespace ZenreNex.Tests
+{
+    public class HomeTests
+    {
+        [Fact]
+        public void ChosenLineSwitchesAndTheSwitchIsKept()
+        {
+            var phone = TestHost.Start();
+            string home = phone.Do("tap Mini-Splits");
+            Assert.Contains("image: ms_logo.png", home);
+            Assert.Contains("Tap here to swap", home);
+            TestHost.WaitSynced(phone);
+            home = phone.Do("tap close_icon.png");
+            Assert.DoesNotContain("Tap here to swap", home);
+            Assert.StartsWith("0\n", home);
+            Assert.Contains("carousel 1/2:", home);
+            Assert.Contains("Single zone unit SZ-9 launched", home);
+
+            home = phone.Do("tap swap_dark_gray.png");
+            Assert.Contains("image: vrf_logo.png", home);
+            Assert.Contains("carousel 1/3:", home);
+            Assert.Contains("Outdoor unit ODU-A now available", home);
+            Assert.Contains("web: https://example.com/news/odu-a", phone.Do("tap Outdoor unit ODU-A"));
+            phone.Stop();
+
+            var again = TestHost.Start(phone.Folder);
+            home = again.Settle();
+            Assert.Contains("image: swap_light_gray.png", home);
+            Assert.DoesNotContain("Tap here to swap", home);
+            Assert.Contains("image: ms_logo.png", again.Do("tap swap_light_gray.png"));
+            again.Stop();
+        }
+
+        [Fact]
+        public void MostUsedTileComesFirstOnTheNextHome()
+        {
+            var phone = TestHost.StartOn(true);
+            phone.Do("tap Contact us");
+            phone.Do("back");
+            phone.Do("tap Contact us");
+            phone.Do("back");
+            phone.Do("tap Videos");
+            phone.Do("back");
+            phone.Do("wait 0.3");
+            phone.Stop();
+
+            var again = TestHost.Start(phone.Folder);
+            string home = again.Settle();
+            again.Stop();
+            int contact = home.IndexOf("Contact us"), videos = home.IndexOf("Videos"), announcements = home.IndexOf("Announcements");
+            Assert.True(contact < videos && videos < announcements, home);
+        }
+    }
+}
