@@ -360,7 +360,7 @@ namespace ZenreNex
         }
 
         /// <summary>
-        /// Same two-pass merge, with sub-category rows matched on CategoryID.
+        /// Same two-pass merge, with sub-category rows matched on SubCategoryID.
         /// </summary>
         public bool UpdateDocumentSubCategory(IEnumerable<DocumentSubCategoryTable> items)
         {
@@ -372,7 +372,7 @@ namespace ZenreNex
                 items.ToList().ForEach(s =>
                 {
 
-                    var item = database.Table<DocumentSubCategoryTable>().FirstOrDefault(t => t.CategoryID == s.CategoryID);
+                    var item = database.Table<DocumentSubCategoryTable>().FirstOrDefault(t => t.SubCategoryID == s.SubCategoryID);
                     if (item != null)
                     {
                         if (item.ID.HasValue)
