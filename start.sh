@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # The start command: builds, starts the API stand-in (stubs/Server) on a free loopback port, runs the
 # device (stubs/Device) pointed at it, and stops the server when the device quits.
-# Usage: ./start.sh [app folder]   (commands on standard input, e.g. printf 'tap 1\nquit\n' | ./start.sh)
+# Usage: ./start.sh [app folder] [--network-off]   (commands on standard input, e.g. printf 'tap 1\nquit\n' | ./start.sh)
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build -v q -nologo -clp:"ErrorsOnly;NoSummary" stubs/Server/Server.csproj >&2

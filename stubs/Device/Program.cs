@@ -1,6 +1,7 @@
-// The device's console: `ZenreNex.Device [app folder]`, then one command a line on standard input
-// (tap, type, enter, answer, back, wait, pause, resume, network off|on, quit); the screen is printed after
-// each. What the app itself writes to the console goes to standard error, as a phone's log would.
+// The device's console: `ZenreNex.Device [app folder] [--network-off]` (airplane mode before the app starts),
+// then one command a line on standard input (tap, type, enter, answer, back, wait, pause, resume, network off|on,
+// quit); the screen is printed after each. What the app itself writes to the console goes to standard error, as a
+// phone's log would.
 using System;
 using System.IO;
 
@@ -12,7 +13,9 @@ namespace ZenreNex.Device
         {
             TextWriter screen = Console.Out;
             Console.SetOut(Console.Error);
-            var phone = new Phone(args.Length > 0 ? args[0] : null);
+            Android.Net.ConnectivityManager.NetworkOn = Array.IndexOf(args, "--network-off") < 0;
+            string folder = Array.Find(args, a => !a.StartsWith("--"));
+            var phone = new Phone(folder);
             phone.Print = screen.WriteLine;
             screen.WriteLine("app folder: " + phone.Folder);
             screen.Write(phone.Start());
