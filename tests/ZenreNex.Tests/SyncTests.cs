@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Newtonsoft.Json.Linq;
+using SQLite;
+using Xunit;
+using ZenreNex.Data.BL;
+
+namespace ZenreNex.Tests
+{
+    public class SyncTests
+    {
+        // served file, its key, the tables the app keeps it in
+        static readonly string[] Kinds =
+        {
+            "announcements AnnouncementID AnnouncementTable", "videos VideoID VideoTable", "documents DocumentID DocumentTable",
+            "errorcodecategories CategoryId ErrorCodeCategoryTable", "errorcodes ErrorCodeID ErrorCodeTable",
+            "documentcategories CategoryID DocumentCategoryTable", "documentsubcategories SubCategoryID DocumentSubCategoryTable",
+            "quickreferences QuickReferenceId QRCategoryTable",
+            "quickreferencecontent QuickReferenceId QROneColumnStepTable,QRTwoColumnStepTable,QRImagePdfTable",
+        };
+
+        static SQLiteConnection Db(Device.Phone phone, int pid) =>
+            new SQLiteConnection(Path.Combine(phone.Folder, "Documents", pid == 0 ? "VRFSQLite.db3" : "MSSQLite.db3"), true);
+
+        // Each finished load holds a pool thread 30-60 s (LoadAllData's Thread.Sleep): later phones' loads would queue.
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void MorePoolThreads() => ThreadPool.SetMinThreads(64, 64);
+
+        /// <summary>Starts the app, no line complete as in a fresh process, once the previous phone's loads (which share
+        /// the app's statics and write where HOME points) are done: flags true and its files at rest.</summary>
+        static Device.Phone Start(string folder = null)
+        {
+            string home = Environment.GetEnvironmentVariable("HOME");
+            DateTime Changed() => Directory.GetFiles(home, "*", SearchOption.AllDirectories).Select(File.GetLastWriteTimeUtc).DefaultIfEmpty().Max();
+            for (var until = DateTime.UtcNow.AddSeconds(10); App.sharedPreference != null && DateTime.UtcNow < until
+                && (App.isUpdateComplete.Contains(false) || DateTime.UtcNow - Changed() < TimeSpan.FromMilliseconds(300));)
+                Thread.Sleep(20);
+            App.isUpdateComplete[0] = App.isUpdateComplete[1] = false;
+            return TestHost.Start(folder);
+        }
+
+        static string Served(int pid, string file) => Path.Combine(TestHost.DataFolder, pid.ToString(), file + ".json");
+
+        [Fact]
+        public void FirstStartFillsEachDatabaseWithWhatIsServedForItsPid()
+        {
+            var phone = Start();
+            phone.Do("tap VRF");
+            TestHost.WaitSynced(phone);
+            foreach (int pid in new[] { 0, 1 })
+            {
+                using (var db = Db(phone, pid))
+                {
+                    foreach (string[] kind in Kinds.Select(k => k.Split(' ')))
+                    {
+                        var served = File.Exists(Served(pid, kind[0])) ? JArray.Parse(File.ReadAllText(Served(pid, kind[0]))) : new JArray();
+                        var stored = db.QueryScalars<long>(string.Join(" union all ", kind[2].Split(',').Select(t => "select " + kind[1] + " from " + t)));
+                        Assert.Equal(served.Select(o => (long)o[kind[1]]).OrderBy(k => k), stored.OrderBy(k => k));
+                    }
+                    Assert.Equal(pid == 0, db.Table<TrimChargeTable>().Count() > 0);
+                }
+                Assert.NotEqual(DateTime.MinValue, App.sharedPreference.GetDateTime(VRFConstants.LastSyncDateKey, pid));
+            }
+            phone.Stop();
+        }
+
+        [Fact]
+        public void NextStartMergesChangedAndDeletedItems()
+        {
+            var phone = Start();
+            phone.Do("tap VRF");
+            TestHost.WaitSynced(phone);
+            phone.Stop();
+            string[] files = { Served(0, "announcements"), Served(1, "documentsubcategories") };
+            string[] saved = files.Select(File.ReadAllText).ToArray();
+            try
+            {
+                string stamp = DateTime.UtcNow.AddSeconds(1).ToString("s");
+                var announcements = JArray.Parse(saved[0]);
+                announcements[0]["AnnouncementTitle"] = "Price list updated";
+                announcements[2]["IsDeleted"] = true;
+                announcements[0]["UpdatedDate"] = announcements[2]["UpdatedDate"] = stamp;
+                File.WriteAllText(files[0], announcements.ToString());
+                var subCategories = JArray.Parse(saved[1]);
+                subCategories[1]["SubCategoryName"] = "Multi zone systems";
+                subCategories[1]["UpdatedDate"] = stamp;
+                File.WriteAllText(files[1], subCategories.ToString());
+
+                var again = Start(phone.Folder);
+                Assert.Contains("Price list updated", again.WaitFor("Price list updated"));
+                TestHost.WaitSynced(again);
+                again.Do("tap Announcements");
+                string list = again.WaitFor("Price list updated");
+                Assert.Contains("Service bulletin", list);
+                Assert.DoesNotContain((string)announcements[2]["AnnouncementTitle"], list);
+                Assert.DoesNotContain((string)JArray.Parse(saved[0])[0]["AnnouncementTitle"], list);
+                using (var db = Db(again, 1))
+                    Assert.Equal(new[] { "21 Single zone", "22 Multi zone systems" },
+                        db.Table<DocumentSubCategoryTable>().ToList().Select(s => s.SubCategoryID + " " + s.SubCategoryName).OrderBy(s => s));
+                again.Stop();
+            }
+            finally
+            {
+                File.WriteAllText(files[0], saved[0]);
+                File.WriteAllText(files[1], saved[1]);
+            }
+        }
+
+        [Fact]
+        public void StartWithoutNetworkLoadsNothingUntilResumedOnline()
+        {
+            Android.Net.ConnectivityManager.NetworkOn = false;
+            try
+            {
+                var phone = Start();
+                phone.Do("tap VRF");
+                phone.Do("wait 1");
+                foreach (int pid in new[] { 0, 1 })
+                    using (var db = Db(phone, pid))
+                        Assert.Equal(0, db.Table<AnnouncementTable>().Count() + db.Table<DocumentTable>().Count());
+                phone.Do("pause");
+                phone.Do("network on");
+                phone.Do("resume");
+                TestHost.WaitSynced(phone);
+                using (var db = Db(phone, 0))
+                    Assert.Equal(JArray.Parse(File.ReadAllText(Served(0, "announcements"))).Count, db.Table<AnnouncementTable>().Count());
+                phone.Stop();
+            }
+            finally
+            {
+                Android.Net.ConnectivityManager.NetworkOn = true;
+            }
+        }
+    }
+}
