@@ -24,29 +24,12 @@ namespace ZenreNex.Tests
         static SQLiteConnection Db(Device.Phone phone, int pid) =>
             new SQLiteConnection(Path.Combine(phone.Folder, "Documents", pid == 0 ? "VRFSQLite.db3" : "MSSQLite.db3"), true);
 
-        // Each finished load holds a pool thread 30-60 s (LoadAllData's Thread.Sleep): later phones' loads would queue.
-        [System.Runtime.CompilerServices.ModuleInitializer]
-        internal static void MorePoolThreads() => ThreadPool.SetMinThreads(64, 64);
-
-        /// <summary>Starts the app, no line complete as in a fresh process, once the previous phone's loads (which share
-        /// the app's statics and write where HOME points) are done: flags true and its files at rest.</summary>
-        static Device.Phone Start(string folder = null)
-        {
-            string home = Environment.GetEnvironmentVariable("HOME");
-            DateTime Changed() => Directory.GetFiles(home, "*", SearchOption.AllDirectories).Select(File.GetLastWriteTimeUtc).DefaultIfEmpty().Max();
-            for (var until = DateTime.UtcNow.AddSeconds(10); App.sharedPreference != null && DateTime.UtcNow < until
-                && (App.isUpdateComplete.Contains(false) || DateTime.UtcNow - Changed() < TimeSpan.FromMilliseconds(300));)
-                Thread.Sleep(20);
-            App.isUpdateComplete[0] = App.isUpdateComplete[1] = false;
-            return TestHost.Start(folder);
-        }
-
         static string Served(int pid, string file) => Path.Combine(TestHost.DataFolder, pid.ToString(), file + ".json");
 
         [Fact]
         public void FirstStartFillsEachDatabaseWithWhatIsServedForItsPid()
         {
-            var phone = Start();
+            var phone = TestHost.Start();
             phone.Do("tap VRF");
             TestHost.WaitSynced(phone);
             foreach (int pid in new[] { 0, 1 })
@@ -69,7 +52,7 @@ namespace ZenreNex.Tests
         [Fact]
         public void NextStartMergesChangedAndDeletedItems()
         {
-            var phone = Start();
+            var phone = TestHost.Start();
             phone.Do("tap VRF");
             TestHost.WaitSynced(phone);
             phone.Stop();
@@ -88,7 +71,7 @@ namespace ZenreNex.Tests
                 subCategories[1]["UpdatedDate"] = stamp;
                 File.WriteAllText(files[1], subCategories.ToString());
 
-                var again = Start(phone.Folder);
+                var again = TestHost.Start(phone.Folder);
                 Assert.Contains("Price list updated", again.WaitFor("Price list updated"));
                 TestHost.WaitSynced(again);
                 again.Do("tap Announcements");
@@ -114,7 +97,7 @@ namespace ZenreNex.Tests
             Android.Net.ConnectivityManager.NetworkOn = false;
             try
             {
-                var phone = Start();
+                var phone = TestHost.Start();
                 phone.Do("tap VRF");
                 phone.Do("wait 1");
                 foreach (int pid in new[] { 0, 1 })

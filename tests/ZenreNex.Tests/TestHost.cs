@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Xunit;
 using ZenreNex.Device;
@@ -28,10 +29,24 @@ namespace ZenreNex.Tests
             System.Environment.SetEnvironmentVariable("ZENRENEX_BASE_URL", server.Start(DataFolder));
         }
 
-        /// <summary>A phone with the app started on a folder (fresh unless given).</summary>
+        // Each finished load holds a pool thread 30-60 s (LoadAllData's Thread.Sleep): later phones' loads would queue.
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void MorePoolThreads() => ThreadPool.SetMinThreads(64, 64);
+
+        /// <summary>
+        /// A phone with the app started on a folder (fresh unless given), no line complete as in a fresh process,
+        /// once the previous phone's loads (which share the app's statics and write where HOME points) are done:
+        /// flags true and its files at rest.
+        /// </summary>
         public static Phone Start(string folder = null)
         {
             EnsureServer();
+            string home = Environment.GetEnvironmentVariable("HOME");
+            DateTime Changed() => Directory.GetFiles(home, "*", SearchOption.AllDirectories).Select(File.GetLastWriteTimeUtc).DefaultIfEmpty().Max();
+            for (var until = DateTime.UtcNow.AddSeconds(10); App.sharedPreference != null && DateTime.UtcNow < until
+                && (App.isUpdateComplete.Contains(false) || DateTime.UtcNow - Changed() < TimeSpan.FromMilliseconds(300));)
+                Thread.Sleep(20);
+            App.isUpdateComplete[0] = App.isUpdateComplete[1] = false;
             var phone = new Phone(folder);
             phone.Start();
             return phone;
