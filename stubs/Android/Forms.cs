@@ -160,6 +160,7 @@ namespace Xamarin.Forms.Platform.Android
             if (context != null) renderer.View.Context = context;
             renderer.SetElement(element);
             element.SetValue(RendererProperty, renderer);
+            element.IsPlatformEnabled = true;
             return renderer;
         }
 
@@ -245,7 +246,25 @@ namespace Xamarin.Forms.Platform.Android
 
     public class WebViewRenderer : ViewRenderer<WebView, global::Android.Webkit.WebView>
     {
-        protected override global::Android.Webkit.WebView CreateNativeControl() => new global::Android.Webkit.WebView(Context);
+        protected override global::Android.Webkit.WebView CreateNativeControl()
+        {
+            var webView = new global::Android.Webkit.WebView(Context);
+            webView.SetWebViewClient(new FormsWebViewClient(this));
+            return webView;
+        }
+    }
+
+    /// <summary>As the platform's: a page the native view starts or finishes loading is the element's Navigating or Navigated.</summary>
+    public class FormsWebViewClient : global::Android.Webkit.WebViewClient
+    {
+        readonly WebViewRenderer renderer;
+        public FormsWebViewClient(WebViewRenderer renderer) { this.renderer = renderer; }
+
+        public override void OnPageStarted(global::Android.Webkit.WebView view, string url, global::Android.Graphics.Bitmap favicon) =>
+            (renderer.Element as IWebViewController)?.SendNavigating(new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = url }, url));
+
+        public override void OnPageFinished(global::Android.Webkit.WebView view, string url) =>
+            (renderer.Element as IWebViewController)?.SendNavigated(new WebNavigatedEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = url }, url, WebNavigationResult.Success));
     }
 
     public class BoxRenderer : VisualElementRenderer<BoxView> { }

@@ -136,19 +136,28 @@ namespace Android.Webkit
     [AttributeUsage(AttributeTargets.Method)]
     public sealed class JavascriptInterfaceAttribute : Attribute { }
 
-    /// <summary>Keeps what it was last told to show: Url, and Data for LoadDataWithBaseURL.</summary>
+    /// <summary>Keeps what it was last told to show: Url, and Data for LoadDataWithBaseURL. A LoadUrl starts the page on the
+    /// UI queue and finishes it half a second later, telling its WebViewClient, as a page takes a moment to load.</summary>
     public class WebView : ViewGroup
     {
+        WebViewClient client;
         public WebView(Context context) : base(context) { }
         public WebSettings Settings { get; } = new WebSettings();
         public string Url { get; private set; }
         public string Data { get; private set; }
-        public void LoadUrl(string url) { Url = url; Data = null; }
+        public void LoadUrl(string url)
+        {
+            Url = url; Data = null;
+            var loading = client;
+            if (loading == null) return;
+            UiQueue.Post(() => loading.OnPageStarted(this, url, null));
+            UiQueue.PostDelayed(() => loading.OnPageFinished(this, url), TimeSpan.FromSeconds(0.5));
+        }
         public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl) { Url = baseUrl; Data = data; }
         public void EvaluateJavascript(string script, IValueCallback resultCallback) { }
         public void AddJavascriptInterface(Java.Lang.Object obj, string interfaceName) { }
         public void SetWebChromeClient(WebChromeClient client) { }
-        public void SetWebViewClient(WebViewClient client) { }
+        public void SetWebViewClient(WebViewClient client) { this.client = client; }
         public void SetInitialScale(int scaleInPercent) { }
         public void ClearView() { }
         public bool CanGoBack() => false;
