@@ -170,7 +170,7 @@ namespace ZenreNex
                                 var isVRF = App.isVRFApplication ? 0 : 1;
                                 if (!App.isUpdateComplete[isVRF])
                                 {
-                                    App app = new App();
+                                    App app = (App)Application.Current;
                                     app.LoadAllData(isVRF);
                                 }
                             }

@@ -23,7 +23,7 @@ namespace ZenreNex
             if (qrTemp == null)
             {
                 DisplayAlert(VRFConstants.QuickReferenceErrorHeader,VRFConstants.QuickReferenceErrorBody, "OK");
-                backToView();
+                Device.BeginInvokeOnMainThread(backToView);
                 return;
             }
             title.Text = qrTemp.CategoryName;
@@ -103,8 +103,8 @@ namespace ZenreNex
 		}
 
         /// <summary>
-        /// Errors from popping are swallowed, because this can run from the constructor before the
-        /// page is on the navigation stack.
+        /// Errors from popping are swallowed. The constructor posts it, so it runs once the page is
+        /// on the navigation stack.
         /// </summary>
         private void backToView()
         {

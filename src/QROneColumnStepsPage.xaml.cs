@@ -22,7 +22,7 @@ namespace ZenreNex
             if (steps == null)
             {
                 DisplayAlert(VRFConstants.QuickReferenceErrorHeader, VRFConstants.QuickReferenceErrorBody, "OK");
-                backToView();
+                Device.BeginInvokeOnMainThread(backToView);
                 return;
             }
             else

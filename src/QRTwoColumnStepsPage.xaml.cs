@@ -23,10 +23,10 @@ namespace ZenreNex
             var steps = qrmain.TwoColumnStepsLists.Find(iterators => iterators.QuickReferenceId == id);
             if (steps == null)
             {
-                // DisplayAlert is not awaited, so the alert and the pop in backToView are both
-                // started at once.
+                // DisplayAlert is not awaited; the pop in backToView is posted, so it runs once
+                // the page has been pushed, while the alert shows.
                 DisplayAlert(VRFConstants.QuickReferenceErrorHeader, VRFConstants.QuickReferenceErrorBody, "OK");
-                backToView();
+                Device.BeginInvokeOnMainThread(backToView);
                 // Returning here skips AppSwitcherProperties, so a page with no procedure keeps
                 // its default colours.
                 return;

@@ -1,0 +1,52 @@
+using Xunit;
+using ZenreNex.Device;
+
+namespace ZenreNex.Tests
+{
+    public class ErrorCodeCauseTests
+    {
+        /// <summary>StartOn after the last phone's sync flags are cleared, so it waits for this phone's own first sync.</summary>
+        internal static Phone StartOn(bool vrf)
+        {
+            App.isUpdateComplete[0] = App.isUpdateComplete[1] = false;
+            return TestHost.StartOn(vrf);
+        }
+
+        [Fact]
+        public void FoundCodeShowsCausesOneByOneAndTheLastCardCalls()
+        {
+            var phone = StartOn(true);
+            phone.Do("tap Error Code Lookup");
+            phone.Do("type 2 e1");
+            phone.Do("tap Outdoor unit");
+            string causes = phone.Do("tap Submit");
+            Assert.Contains("Error code : E1", causes);
+            Assert.Contains("Description: Communication error between outdoor and indoor units", causes);
+            Assert.Contains("Tighten the terminal screws", phone.Do("wait 0.1"));
+            Assert.Contains("Cause 2:", phone.Do("tap Next"));
+            Assert.Contains("Replace the outdoor control board.", phone.Do("tap Next"));
+            phone.Do("tap Call");
+            Assert.Equal(new[] { "tel:" + VRFConstants.ErroCodeCallNumber }, phone.Opened);
+            phone.Stop();
+        }
+
+        [Fact]
+        public void EmptyCodeDoesNothingAndACodeOfAnotherTypeAlertsOnTheRunningApp()
+        {
+            var phone = StartOn(true);
+            phone.Do("tap Error Code Lookup");
+            phone.Do("tap Outdoor unit");
+            Assert.DoesNotContain("(alert", phone.Do("tap Submit"));
+
+            var app = Xamarin.Forms.Application.Current;
+            App.isUpdateComplete[0] = false;
+            phone.Do("type 2 P1");
+            string miss = phone.Do("tap Submit");
+            Assert.Contains("(alert: Invalid Error Code", miss);
+            Assert.Contains("Select equipment type:", miss);
+            Assert.Same(app, Xamarin.Forms.Application.Current);
+            TestHost.WaitSynced(phone);
+            phone.Stop();
+        }
+    }
+}
