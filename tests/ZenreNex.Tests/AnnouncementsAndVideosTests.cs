@@ -13,23 +13,10 @@ namespace ZenreNex.Tests
         static int Row(string screen, string text) =>
             int.Parse(Regex.Matches(screen.Substring(0, screen.IndexOf(text)), @"\[(\d+)\] row:").Last().Groups[1].Value);
 
-        /// <summary>TestHost.StartOn(VRF), then until this phone's first VRF load is done: StartOn may see
-        /// App.isUpdateComplete of the last phone before this phone's sync resets it.</summary>
-        static Phone StartOnVrf()
-        {
-            var phone = TestHost.StartOn(true);
-            for (int i = 0; i < 500 && App.sharedPreference.GetDateTime(VRFConstants.LastSyncDateKey, 0) == System.DateTime.MinValue; i++)
-            {
-                phone.Settle();
-                Thread.Sleep(20);
-            }
-            return phone;
-        }
-
         [Fact]
         public void PdfAnnouncementDetailsShowTheDownloadedFile()
         {
-            var phone = StartOnVrf();
+            var phone = TestHost.StartOn(true);
             phone.Do("tap Announcements");
             phone.Do("tap " + Row(phone.WaitFor("Service bulletin"), "Service bulletin"));
             string file = Path.Combine(Helper.Instance.getTempDocumentsPath(), "vrf-bulletin-wm-1.pdf");
@@ -41,7 +28,7 @@ namespace ZenreNex.Tests
         [Fact]
         public void LinkAnnouncementIsShownAndSharedAndNeedsTheNetwork()
         {
-            var phone = StartOnVrf();
+            var phone = TestHost.StartOn(true);
             phone.Do("tap Announcements");
             string list = phone.WaitFor("Technical support");
             phone.Do("tap " + (Row(list, "Technical support") + 1));
@@ -79,7 +66,7 @@ namespace ZenreNex.Tests
                 "{\"VideoID\":9" + d + ",\"VideoTitle\":\"Clip " + d + "\",\"UpdatedDate\":\"2023-01-" + d + "T09:00:00\"}")) + "]");
             try
             {
-                var phone = StartOnVrf();
+                var phone = TestHost.StartOn(true);
                 foreach (var (tile, first, last) in new[] { ("Announcements", "Note 12", "Note 01"), ("Videos", "Clip 12", "Clip 01") })
                 {
                     phone.Do("tap " + tile);
@@ -101,7 +88,7 @@ namespace ZenreNex.Tests
         [Fact]
         public void TappedVideoShowsItsEmbedAddress()
         {
-            var phone = StartOnVrf();
+            var phone = TestHost.StartOn(true);
             phone.Do("tap Videos");
             Assert.Contains("web: http://www.youtube.com/embed/abc12345678", phone.Do("tap " + Row(phone.WaitFor("Commissioning"), "Commissioning")));
             phone.Stop();
@@ -110,7 +97,7 @@ namespace ZenreNex.Tests
         [Fact]
         public void VideoLoadsUnderTheMaskClosesIsSharedAndNeedsTheNetwork()
         {
-            var phone = StartOnVrf();
+            var phone = TestHost.StartOn(true);
             phone.Do("tap Videos");
             string list = phone.WaitFor("Cleaning");
             Assert.StartsWith("(loading: Loading...)", phone.Do("tap " + Row(list, "Cleaning")));

@@ -5,17 +5,10 @@ namespace ZenreNex.Tests
 {
     public class ErrorCodeCauseTests
     {
-        /// <summary>StartOn after the last phone's sync flags are cleared, so it waits for this phone's own first sync.</summary>
-        internal static Phone StartOn(bool vrf)
-        {
-            App.isUpdateComplete[0] = App.isUpdateComplete[1] = false;
-            return TestHost.StartOn(vrf);
-        }
-
         [Fact]
         public void FoundCodeShowsCausesOneByOneAndTheLastCardCalls()
         {
-            var phone = StartOn(true);
+            var phone = TestHost.StartOn(true);
             phone.Do("tap Error Code Lookup");
             phone.Do("type 2 e1");
             phone.Do("tap Outdoor unit");
@@ -33,7 +26,7 @@ namespace ZenreNex.Tests
         [Fact]
         public void EmptyCodeDoesNothingAndACodeOfAnotherTypeAlertsOnTheRunningApp()
         {
-            var phone = StartOn(true);
+            var phone = TestHost.StartOn(true);
             phone.Do("tap Error Code Lookup");
             phone.Do("tap Outdoor unit");
             Assert.DoesNotContain("(alert", phone.Do("tap Submit"));

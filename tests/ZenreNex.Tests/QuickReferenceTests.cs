@@ -8,7 +8,7 @@ namespace ZenreNex.Tests
         [Fact]
         public void TwoColumnQuickReferenceShowsItsColumnsAndRows()
         {
-            var phone = ErrorCodeCauseTests.StartOn(true);
+            var phone = TestHost.StartOn(true);
             Assert.Contains("Pipe sizes", phone.Do("tap Quick Reference"));
             phone.Do("tap 3");
             string rows = phone.WaitFor("ODU-A 6 ton");
@@ -27,7 +27,7 @@ namespace ZenreNex.Tests
             File.WriteAllText(file, saved.TrimEnd().TrimEnd(']') + ",{\"QuickReferenceId\":504,\"QuickReferenceCategory\":\"Twostepcolumn\",\"CategoryName\":\"Torque chart\",\"CategoryType\":\"Twostepcolumn\",\"UpdatedDate\":\"2024-03-01T09:00:00\",\"IsDeleted\":false}]");
             try
             {
-                var phone = ErrorCodeCauseTests.StartOn(true);
+                var phone = TestHost.StartOn(true);
                 Assert.Contains("Torque chart", phone.Do("tap Quick Reference"));
                 string screen = phone.Do("tap 5");
                 Assert.Contains("(alert: Quick Reference Error", screen);
