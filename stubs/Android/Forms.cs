@@ -160,6 +160,7 @@ namespace Xamarin.Forms.Platform.Android
             if (context != null) renderer.View.Context = context;
             renderer.SetElement(element);
             element.SetValue(RendererProperty, renderer);
+            element.IsPlatformEnabled = true; // as Android's Platform does when it sets a renderer: a page then shows its alerts
             return renderer;
         }
 

@@ -177,16 +177,15 @@ namespace ZenreNex.Device
         /// <summary>Runs what the UI queue holds, sends Appearing/Disappearing and draws the screen.</summary>
         public string Settle()
         {
+            // A phone's platform creates a pushed page's renderers as it is pushed, before queued work runs.
+            if (Top() is Page pushed)
+                Attach(pushed);
             for (int i = 0; i < 50 && UiQueue.RunPending() > 0; i++)
             {
             }
-            var app = Application.Current;
-            if (app?.MainPage == null)
+            Page top = Top();
+            if (top == null)
                 return "";
-            var modals = app.MainPage.Navigation.ModalStack;
-            Page top = modals.Count > 0 ? modals[modals.Count - 1] : app.MainPage;
-            while (top is NavigationPage navigation && navigation.CurrentPage != null)
-                top = navigation.CurrentPage;
             Attach(top);
             if (top != shownPage)
             {
@@ -204,6 +203,19 @@ namespace ZenreNex.Device
                 screen.AppendLine("(choose: " + sheet.Title + " [" + string.Join("] [", sheet.Buttons) + "] [" + sheet.Cancel + "])");
             screen.Append(Screen.Render(top));
             return screen.ToString();
+        }
+
+        /// <summary>The page on top: of the modal stack, else the app's main page (through its navigation).</summary>
+        static Page Top()
+        {
+            var app = Application.Current;
+            if (app?.MainPage == null)
+                return null;
+            var modals = app.MainPage.Navigation.ModalStack;
+            Page top = modals.Count > 0 ? modals[modals.Count - 1] : app.MainPage;
+            while (top is NavigationPage navigation && navigation.CurrentPage != null)
+                top = navigation.CurrentPage;
+            return top;
         }
 
         /// <summary>Creates the registered renderers of an element and all it holds, as Android's platform does when a page appears.</summary>
