@@ -44,11 +44,12 @@ namespace ZenreNex
             // skipped. With an empty date the name is just "_" plus the title.
             string file_Name = updateddate.Replace("-", "").Replace("/", "").Replace(":", "").Replace("PM", "").Replace("AM", "").Replace(" ", "") + "_" + currentDocumentTitle + ".pdf";
 
-            // Lookup order: saved copy first, then the temp download folder, and only if neither
-            // exists is the file downloaded again.
-            if (Helper.Instance.PDFExists(file_Name))
+            // Lookup order: saved copy first (My Library keeps it under the link's file name), then
+            // the temp download folder, and only if neither exists is the file downloaded again.
+            string savedName = Helper.Instance.getFileName(documentPath);
+            if (Helper.Instance.PDFExists(savedName))
             {
-                pdfViewer.Uri = Helper.Instance.GetFullPdfPath(file_Name);
+                pdfViewer.Uri = Helper.Instance.GetFullPdfPath(savedName);
             }
             else if (Helper.Instance.TempPDFExists(file_Name))
             {

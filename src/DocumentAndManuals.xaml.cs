@@ -137,8 +137,12 @@ namespace ZenreNex
             {
                 VRFConstants.ListOfDocumentsDeleted.Add(e.ID);
             }
-            // The documents list is rebuilt from docs_loc, the snapshot taken in the constructor.
-            buildDocsEach(currentCat, docs_loc);
+            // The documents list is rebuilt from docs_loc, the snapshot taken in the constructor;
+            // a category or sub-category page keeps its list.
+            if (currentPage == VRFConstants.DocumentsEachPage)
+            {
+                buildDocsEach(currentCat, docs_loc);
+            }
         }
 
         void buildDocsEach(int cat, List<DocsListViewModel> docs_loc)
