@@ -15,7 +15,6 @@ namespace ZenreNex.Tests
             TestHost.WaitSynced(phone);
             phone.Stop();
 
-            App.isUpdateComplete[0] = App.isUpdateComplete[1] = false;
             var again = TestHost.Start(phone.Folder);
             string screen = again.Settle();
             Assert.Contains("Technical Publications", screen);

@@ -8,7 +8,7 @@ namespace ZenreNex.Tests
     {
         static Device.Phone OnInstallationManuals()
         {
-            var phone = StartOn(true);
+            var phone = TestHost.StartOn(true);
             phone.Do(Row(phone.Do("tap Technical Publications"), "Installation Manuals"));
             phone.WaitFor("Wall mount");
             return phone;
@@ -64,7 +64,7 @@ namespace ZenreNex.Tests
         [Fact]
         public void LimitIsReachedAt25FilesOr50MB()
         {
-            var phone = StartOn(true);
+            var phone = TestHost.StartOn(true);
             string Pdf(int i) => Path.Combine(Helper.Instance.getDocumentsPath(), i + ".pdf");
             for (int i = 1; i <= 24; i++)
                 File.WriteAllText(Pdf(i), "x");

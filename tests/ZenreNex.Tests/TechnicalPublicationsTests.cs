@@ -16,18 +16,10 @@ namespace ZenreNex.Tests
             return "tap " + Regex.Match(lines[i], @"\[(\d+)\]").Groups[1].Value;
         }
 
-        /// <summary>TestHost.StartOn with the sync flags cleared first: a new app clears them only once
-        /// its load has begun, so WaitSynced could see the last phone's.</summary>
-        internal static Device.Phone StartOn(bool vrf)
-        {
-            App.isUpdateComplete[0] = App.isUpdateComplete[1] = false;
-            return TestHost.StartOn(vrf);
-        }
-
         [Fact]
         public void SubCategoryDocumentOpensInTheViewerAndItsLinkIsShared()
         {
-            var phone = StartOn(false);
+            var phone = TestHost.StartOn(false);
             string screen = phone.Do("tap Technical Publications");
             screen = phone.Do(Row(screen, "Installation Manuals"));
             Assert.Contains("Multi zone", screen);
@@ -48,7 +40,7 @@ namespace ZenreNex.Tests
         [Fact]
         public void SearchMatchesTitlesInAnyCaseAndKeepsAHistoryUntilCleared()
         {
-            var phone = StartOn(true);
+            var phone = TestHost.StartOn(true);
             phone.Do("tap Technical Publications");
             string screen = phone.Do("tap search_icon");
             Assert.DoesNotContain("row:", screen);
