@@ -185,9 +185,9 @@ namespace ZenreNex.Device
                 return "";
             var modals = app.MainPage.Navigation.ModalStack;
             Page top = modals.Count > 0 ? modals[modals.Count - 1] : app.MainPage;
+            Attach(top);
             while (top is NavigationPage navigation && navigation.CurrentPage != null)
                 top = navigation.CurrentPage;
-            Attach(top);
             if (top != shownPage)
             {
                 shownPage?.SendDisappearing();

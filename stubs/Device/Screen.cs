@@ -45,7 +45,7 @@ namespace ZenreNex.Device
 
         void Visit(Element element, int depth)
         {
-            if (element is VisualElement visual && !visual.IsVisible)
+            if (element is VisualElement visual && (!visual.IsVisible || visual.Opacity == 0))
                 return;
             var view = element as View;
             var taps = view?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
