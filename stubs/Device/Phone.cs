@@ -186,6 +186,8 @@ namespace ZenreNex.Device
             Page top = Top();
             if (top == null)
                 return "";
+            // The navigation page too: a page may raise its alerts through it (the VRF share sheet does).
+            Attach(Application.Current.MainPage);
             Attach(top);
             if (top != shownPage)
             {
