@@ -1,8 +1,6 @@
 using System.Linq;
 using Xamarin.Forms;
 using Xunit;
-using ZenreNex.Data;
-using ZenreNex.Data.SL;
 using ZenreNex.Device;
 
 namespace ZenreNex.Tests
@@ -22,10 +20,6 @@ namespace ZenreNex.Tests
         static Phone OpenVrf()
         {
             var phone = TestHost.StartOn(true);
-            // App.sharedPreference is static: a phone of an earlier test, still syncing, may have set this
-            // phone's trim charge flag, so its sync skips the model table; load it as the sync does
-            if (new TrimChargeManager(VRFDataConstants.VRFDatabasePath).GetTrimChargeData()?.Any() != true)
-                new CRUDHelper(0).GetTrimCharge().Wait();
             phone.Do("tap Refrigerant Charge");
             phone.Do("wait 0.7");
             return phone;
