@@ -125,6 +125,8 @@ namespace ZenreNex.Device
         {
             switch (element)
             {
+                case Label label when label.TextColor.A == 0:
+                    return null;
                 case Label label:
                     string s = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(span => span.Text)) : label.Text;
                     return string.IsNullOrEmpty(s) ? null : s;
