@@ -178,17 +178,14 @@ namespace ZenreNex.Device
         public string Settle()
         {
             // A phone's platform creates a pushed page's renderers as it is pushed, before queued work runs.
-            if (Top() is Page pushed)
-                Attach(pushed);
+            AttachShown();
             for (int i = 0; i < 50 && UiQueue.RunPending() > 0; i++)
             {
             }
             Page top = Top();
             if (top == null)
                 return "";
-            // The navigation page too: a page may raise its alerts through it (the VRF share sheet does).
-            Attach(Application.Current.MainPage);
-            Attach(top);
+            AttachShown();
             if (top != shownPage)
             {
                 shownPage?.SendDisappearing();
@@ -220,8 +217,21 @@ namespace ZenreNex.Device
             return top;
         }
 
+        /// <summary>The renderers of the main page (with its navigation stack: a page may raise its alerts through the
+        /// navigation page, as the VRF share sheet does) and of the modal on top.</summary>
+        static void AttachShown()
+        {
+            var app = Application.Current;
+            if (app?.MainPage == null)
+                return;
+            Attach(app.MainPage);
+            var modals = app.MainPage.Navigation.ModalStack;
+            if (modals.Count > 0)
+                Attach(modals[modals.Count - 1]);
+        }
+
         /// <summary>Creates the registered renderers of an element and all it holds, as Android's platform does when a page appears.</summary>
-        void Attach(VisualElement element)
+        static void Attach(VisualElement element)
         {
             foreach (var visual in new Element[] { element }.Concat(element.Descendants()).OfType<VisualElement>())
             {
