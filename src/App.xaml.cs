@@ -369,11 +369,8 @@ namespace ZenreNex
                         }
 
                         //Data Count Test Call
-                        for (int j = 0; j <= 1; j++)
-                        {
-                            await DataCountTest(j);
-                            Console.WriteLine("Application Id Data Test for :" + j);
-                        }
+                        await DataCountTest(applicationId);
+                        Console.WriteLine("Application Id Data Test for :" + applicationId);
 
 
 

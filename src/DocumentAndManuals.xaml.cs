@@ -646,12 +646,11 @@ namespace ZenreNex
             {
                 showFilterView();
             });
-            // On the subcategory page neither filter runs. Only the view switch happens.
             if (currentPage == VRFConstants.DocumentsEachPage)
             {
                 performDocsEachFilter(value);
             }
-            else if (currentPage == VRFConstants.DocumentsAndManualsPage)
+            else if (currentPage == VRFConstants.DocumentsAndManualsPage || currentPage == VRFConstants.DocumentsSubCatPage)
             {
                 performDocsCategoryFilter(value);
             }
@@ -772,10 +771,8 @@ namespace ZenreNex
 
         void performDocsEachFilter(string value)
         {
-            // This filters the rows currently shown, not cat_docs_list. A query therefore only
-            // narrows what earlier filtering left on screen.
-            ObservableCollection<DocsListViewModel> lists = (ObservableCollection<DocsListViewModel>)docs_each_listview.ItemsSource;
-            List<DocsListViewModel> fullList = new List<DocsListViewModel>(lists);
+            // This filters the category's documents, not the rows currently shown.
+            List<DocsListViewModel> fullList = new List<DocsListViewModel>(cat_docs_list);
             // Matching is a case-insensitive substring test on the title. For example, "unit"
             // matches "Outdoor Unit Manual". Results are sorted by title before display.
             List<DocsListViewModel> filteredResutls = fullList.FindAll(n => n.Document.DocumentTitle.ToLower().Contains(value.ToLower()));

@@ -480,9 +480,8 @@ namespace ZenreNex
                         Logger.LogMsg(LogType.Debug, "File is already Deleted locally so cant able to delete again locally" + result.ToString() + ": " + fileName, GAEventCategory.Debug);
                     }
 
-                    // Matches the first shown item whose title contains the pressed item's title,
-                    // ignoring case.
-                    var newdocslist = source_docs_observer.First(n => n.Document.DocumentTitle.ToLower().Contains(docslist.Document.DocumentTitle.ToLower()));
+                    // The pressed row is the one removed.
+                    var newdocslist = docslist;
 
                     if (newdocslist != null)
                     {
@@ -558,10 +557,8 @@ namespace ZenreNex
         /// <param name="value">Value.</param>
         void performDocsEachFilter(string value)
         {
-            // Filters what is shown now, not my_lib_list. After a search for "fan", a search for
-            // "fa" only sees the "fan" results; the full list comes back when the text is emptied.
-            var source_docs_observer = (ObservableCollection<MyLibraryViewModel>)docs_each_listview.ItemsSource;
-            List<MyLibraryViewModel> filterSource = new List<MyLibraryViewModel>(source_docs_observer);
+            // Filters my_lib_list, not what is shown now.
+            List<MyLibraryViewModel> filterSource = new List<MyLibraryViewModel>(my_lib_list);
             var filteredValue = filterSource.FindAll(org => org.Document.DocumentTitle.ToLower().Contains(value.ToLower()));
 
             // With no match, ItemsSource is left as it was and the not-found view shows the query

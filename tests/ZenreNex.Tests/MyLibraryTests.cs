@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 using static ZenreNex.Tests.TechnicalPublicationsTests;
 
@@ -42,22 +43,49 @@ namespace ZenreNex.Tests
         }
 
         [Fact]
-        public void DeleteRemovesTheFileAndTheRecord()
+        public void LibrarySearchesItsWholeListAndDeleteRemovesThePressedRowOnly()
         {
-            var phone = OnInstallationManuals();
+            TestHost.EnsureServer();
+            string served = Path.Combine(TestHost.DataFolder, "0", "documents.json"), saved = File.ReadAllText(served);
+            File.WriteAllText(served, saved.Replace("Outdoor unit ODU-A installation manual", "WM-1 manual supplement").Replace("Wall mount WM-1 installation manual", "WM-1 manual"));
+            Device.Phone phone;
+            try
+            {
+                phone = TestHost.StartOn(true);
+            }
+            finally
+            {
+                File.WriteAllText(served, saved);
+            }
+            phone.Do(Row(phone.Do("tap Technical Publications"), "Installation Manuals"));
+            phone.WaitFor("WM-1 manual");
             phone.Do("tap Save");
             phone.WaitFor("In My Library");
-            string file = Helper.Instance.GetFullPdfPath("vrf-odu-a-install.pdf");
-            Assert.True(File.Exists(file));
-            Assert.Equal(1, Helper.Instance.GetMyDocsCount());
-
+            string docs = phone.Do("tap Save");
+            for (int i = 0; docs.Contains("button: Save") && i < 100; i++)
+                docs = phone.Do("wait 0.05");
             phone.Do("tap In My Library");
-            phone.WaitFor("Delete");
-            Assert.DoesNotContain("row:", phone.Do("tap Delete"));
-            Assert.False(File.Exists(file));
-            Assert.Equal(0, Helper.Instance.GetMyDocsCount());
-            Assert.DoesNotContain("In My Library", phone.Do("tap back_icon"));
-            Assert.Contains("Service Manuals", phone.Do("back"));
+            Assert.Contains("WM-1 manual supplement", phone.WaitFor("WM-1 manual\n"));
+            phone.Do("tap search_icon");
+            phone.Do("type 1 supplement");
+            Assert.Contains("WM-1 manual\n", phone.Do("type 1 manual"));
+            phone.Do("tap Cancel");
+            phone.Do("tap back_icon");
+
+            string supplement = Helper.Instance.GetFullPdfPath("vrf-odu-a-install.pdf"), manual = Helper.Instance.GetFullPdfPath("vrf-wm-1-install.pdf");
+            phone.Do("tap In My Library");
+            string screen = phone.WaitFor("WM-1 manual\n");
+            Assert.True(screen.IndexOf("supplement") < screen.IndexOf("WM-1 manual\n"));
+            screen = phone.Do("tap " + Regex.Match(screen.Substring(screen.IndexOf("WM-1 manual\n")), @"\[(\d+)\] button: Delete").Groups[1].Value);
+            Assert.DoesNotContain("WM-1 manual\n", screen);
+            Assert.False(File.Exists(manual));
+            Assert.True(File.Exists(supplement));
+            Assert.Contains("WM-1 manual\n  [7] button: Share\n  [8] button: Save", phone.Do("tap back_icon"));
+            phone.Do("back");
+            Assert.StartsWith("1\n", phone.Do("back"));
+            phone.Do("tap download.png");
+            screen = phone.WaitFor("WM-1 manual supplement");
+            Assert.DoesNotContain("WM-1 manual\n", screen);
             phone.Stop();
         }
 

@@ -23,6 +23,13 @@ namespace ZenreNex.Tests
             string screen = phone.Do("tap Technical Publications");
             screen = phone.Do(Row(screen, "Installation Manuals"));
             Assert.Contains("Multi zone", screen);
+            phone.Do("tap search_icon");
+            phone.Do("type 1 SZ-9");
+            Assert.DoesNotContain("MZ-3", phone.WaitFor("SZ-9 inst"));
+            phone.Do("type 1 qqq");
+            Assert.Contains("Sorry, no document was found matching to\"qqq\".", phone.WaitFor("Sorry"));
+            phone.Do("tap Cancel");
+            screen = phone.Do("wait 0.3");
             phone.Do(Row(screen, "Single zone"));
             screen = phone.WaitFor("SZ-9");
             Assert.DoesNotContain("MZ-3", screen);
@@ -69,6 +76,15 @@ namespace ZenreNex.Tests
             phone.Do("tap Cancel");
             phone.Do("wait 0.3");
             Assert.DoesNotContain("odu-A", phone.Do("tap search_icon"));
+            phone.Do("tap Cancel");
+
+            phone.Do(Row(phone.Do("wait 0.3"), "Installation Manuals"));
+            phone.WaitFor("Wall mount");
+            phone.Do("tap search_icon");
+            phone.Do("type 1 odu");
+            Assert.DoesNotContain("Wall mount", phone.Do("wait 0.3"));
+            phone.Do("type 1 o");
+            Assert.Matches("(?s)ODU-A inst.*Wall mount", phone.WaitFor("Wall mount"));
             phone.Stop();
         }
     }
