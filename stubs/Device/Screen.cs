@@ -134,6 +134,8 @@ namespace ZenreNex.Device
                     return "image: " + (image.Source is FileImageSource file ? file.File : image.Source is UriImageSource uri ? uri.Uri?.ToString() : "");
                 case WebView web:
                     var native = Platform.GetRenderer(web) is IVisualElementRenderer renderer ? renderer.GetType().GetProperty("Control")?.GetValue(renderer) as Android.Webkit.WebView : null;
+                    if (native?.Data != null) // content given as data: what it displays, its images
+                        return "web: " + string.Join(" ", System.Text.RegularExpressions.Regex.Matches(native.Data, "<img src=\"([^\"]*)\"").Select(m => "image: " + m.Groups[1].Value));
                     return "web: " + (native?.Url ?? (web.Source as UrlWebViewSource)?.Url);
                 case ActivityIndicator indicator:
                     return indicator.IsRunning ? "(busy)" : null;

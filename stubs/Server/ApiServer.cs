@@ -17,7 +17,7 @@ namespace ZenreNex.Server
     /// Data folder: one folder per pid (0 = VRF, 1 = mini-split) holding a JSON array per kind, items in the
     /// app's shapes (announcements, videos, errorcodecategories, errorcodes, documentcategories,
     /// documentsubcategories, documents, quickreferences, quickreferencecontent; a missing file is an empty
-    /// list), and files/*.pdf served at /files/NAME. Links stored relative ("files/x.pdf") are answered absolute.
+    /// list), and files (PDFs, PNG images) served at /files/NAME. Links stored relative ("files/x.pdf") are answered absolute.
     /// </summary>
     public class ApiServer
     {
@@ -104,7 +104,7 @@ namespace ZenreNex.Server
             {
                 string name = path.Substring(7), f = Path.Combine(data, "files", name);
                 if (name != Path.GetFileName(name) || !File.Exists(f)) return null;
-                type = "application/pdf";
+                type = name.EndsWith(".png") ? "image/png" : "application/pdf";
                 return File.ReadAllBytes(f);
             }
             if (!path.StartsWith(BasePath) || !int.TryParse(q.QueryString["pid"], out int pid)) return null;
