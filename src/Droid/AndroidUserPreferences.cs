@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using Xamarin.Forms;
 using ZenreNex.Droid;
@@ -62,8 +63,9 @@ namespace ZenreNex.Droid
         }
 
         /// <summary>
-        /// Stored as text in the current culture's format and parsed back the same way. A missing
-        /// key reads as DateTime.MinValue.
+        /// Stored as text in the invariant culture's format and parsed back the same way, so a
+        /// change of device language or region does not change how it reads. A missing key reads
+        /// as DateTime.MinValue.
         /// </summary>
         public void SetDateTime(string key, DateTime value, int appId)
         {
@@ -72,7 +74,7 @@ namespace ZenreNex.Droid
                 key = key + "MS_" + appId;
             }
             ISharedPreferencesEditor editor = prefs.Edit();
-            editor.PutString(key, value.ToString());
+            editor.PutString(key, value.ToString(CultureInfo.InvariantCulture));
             editor.Apply();
         }
 
@@ -82,8 +84,8 @@ namespace ZenreNex.Droid
             {
                 key = key + "MS_" + appId;
             }
-            string value = prefs.GetString(key, DateTime.MinValue.ToString());
-            return Convert.ToDateTime(value);
+            string value = prefs.GetString(key, DateTime.MinValue.ToString(CultureInfo.InvariantCulture));
+            return Convert.ToDateTime(value, CultureInfo.InvariantCulture);
         }
 
         public void RemovePersist(string key, int appId)

@@ -32,8 +32,8 @@ namespace ZenreNex.Droid
 
         /// <summary>
         /// The background is set before the base call. Density converts 3.5 dp to pixels, e.g. 3.5
-        /// × 2.0 = 7 px on a density-2 screen. Any error, including a null NewElement, is written
-        /// to the console and ignored.
+        /// × 2.0 = 7 px on a density-2 screen. A null NewElement sets no background; any error is
+        /// written to the console and ignored.
         /// </summary>
         protected override void OnElementChanged(ElementChangedEventArgs<CustomCheckBox> e)
         {
@@ -41,12 +41,15 @@ namespace ZenreNex.Droid
             {
                 CustomCheckBox newElement = e.NewElement;
 
-                GradientDrawable gd = new GradientDrawable();
-                gd.SetColor(newElement.BackgroundColor.ToAndroid());
-                var density = this.Resources.DisplayMetrics;
-                var radius = 3.5f * density.Density;
-                gd.SetCornerRadius(radius);
-                this.SetBackgroundDrawable(gd);
+                if (newElement != null)
+                {
+                    GradientDrawable gd = new GradientDrawable();
+                    gd.SetColor(newElement.BackgroundColor.ToAndroid());
+                    var density = this.Resources.DisplayMetrics;
+                    var radius = 3.5f * density.Density;
+                    gd.SetCornerRadius(radius);
+                    this.SetBackgroundDrawable(gd);
+                }
 
 
                 base.OnElementChanged(e);

@@ -21,12 +21,15 @@ namespace ZenreNex.Droid
             try
             {
                 var frame = e.NewElement;
-                //For Corner radiuss
-                var newdrawable = new GradientDrawable();
-                newdrawable.SetColor(frame.BackgroundColor.ToAndroid());
-                var gg = Resources.DisplayMetrics;
-                newdrawable.SetCornerRadius (5 * gg.Density);
-                SetBackgroundDrawable (newdrawable);
+                if (frame != null)
+                {
+                    //For Corner radiuss
+                    var newdrawable = new GradientDrawable();
+                    newdrawable.SetColor(frame.BackgroundColor.ToAndroid());
+                    var gg = Resources.DisplayMetrics;
+                    newdrawable.SetCornerRadius (5 * gg.Density);
+                    SetBackgroundDrawable (newdrawable);
+                }
 
                 base.OnElementChanged(e);
             }

@@ -41,8 +41,11 @@ namespace ZenreNex.Droid
                 var element = e.NewElement;
                 // The colours are copied when the element is attached, and DispatchDraw uses only
                 // these copies.
-                CenterColor = element.CenterColor;
-                FillColor = element.FillColor;
+                if (element != null)
+                {
+                    CenterColor = element.CenterColor;
+                    FillColor = element.FillColor;
+                }
                 base.OnElementChanged(e);
             }
             catch (Exception ex)

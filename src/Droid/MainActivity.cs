@@ -104,10 +104,13 @@ namespace ZenreNex.Droid
         {
             IMenu menu = mode.Menu;
 
-            // Assumes the text selection menu has at least two items; the item at index 1 is taken
+            // When the text selection menu has at least two items, the item at index 1 is taken
             // as the share entry.
-            var shareOption = menu.GetItem(1);
-            shareOption.SetOnMenuItemClickListener(this);
+            if (menu.Size() > 1)
+            {
+                var shareOption = menu.GetItem(1);
+                shareOption.SetOnMenuItemClickListener(this);
+            }
 
             // RemoveItem takes item IDs, not positions, so these calls remove whichever items
             // carry IDs 3, 4 and 5, if any.

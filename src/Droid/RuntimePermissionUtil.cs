@@ -255,6 +255,10 @@ namespace ZenreNex.Droid
                 case TypeOfPermission.contacts:
                     permissionRequestCode = RuntimePermissionUtil.ContactsRequestCode;
                     break;
+                // RequestPhonePermissions asks for call-phone under the contacts code too.
+                case TypeOfPermission.callPhone:
+                    permissionRequestCode = RuntimePermissionUtil.ContactsRequestCode;
+                    break;
 
                 default:
                     break;

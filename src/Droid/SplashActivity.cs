@@ -41,7 +41,7 @@ namespace ZenreNex.Droid
     {
         public static bool isDebugging(Activity actiivity)
         {
-            var applicationInfoFlags = actiivity.ApplicationInfo.Flags &= ApplicationInfoFlags.Debuggable;
+            var applicationInfoFlags = actiivity.ApplicationInfo.Flags & ApplicationInfoFlags.Debuggable;
             return applicationInfoFlags != 0;
         }
     }

@@ -53,12 +53,9 @@ namespace ZenreNex.Droid
             backButton.Click += (sender, e) => { Finish(); };
 
             StrictMode.ThreadPolicy policy = new StrictMode.ThreadPolicy.Builder().PermitAll().Build();
-            // The WebView is built only on a fresh start. speedUpWebView below reads _webview, so
-            // it needs InitUI to have run on this path.
-            if (bundle == null)
-            {
-                InitUI();
-            }
+            // The WebView is built on every create, a restore from a saved state too, since
+            // speedUpWebView below reads _webview.
+            InitUI();
             EnableDebug();
             speedUpWebView();
         }
@@ -81,11 +78,17 @@ namespace ZenreNex.Droid
         }
 
         /// <summary>
-        /// The page is blanked before the base teardown, while _webview is still usable.
+        /// The page is blanked while _webview is still usable, then the WebView is removed and
+        /// destroyed before the base teardown.
         /// </summary>
         protected override void OnDestroy()
         {
             clearTheWebView();
+            if (_webview != null)
+            {
+                _mainFrame.RemoveView(_webview);
+                _webview.Destroy();
+            }
             base.OnDestroy();
         }
         void pauseVideo()
@@ -130,17 +133,20 @@ namespace ZenreNex.Droid
         {
             try
             {
+                // Web content debugging follows the build's debuggable flag, so release builds
+                // leave it off. Below API 19 the method is missing and its error is caught below.
+                var debuggable = (ApplicationInfo.Flags & ApplicationInfoFlags.Debuggable) != 0;
                 if ((int)Build.VERSION.SdkInt >= 19)
                 {
-                    WebView.SetWebContentsDebuggingEnabled(true);
+                    WebView.SetWebContentsDebuggingEnabled(debuggable);
                 }
                 else
                 {
-                    WebView.SetWebContentsDebuggingEnabled(true);
+                    WebView.SetWebContentsDebuggingEnabled(debuggable);
                 }
 
             }
-            catch (Java.Lang.Exception e) { }
+            catch (Exception e) { }
         }
 
         void speedUpWebView()
@@ -234,7 +240,8 @@ namespace ZenreNex.Droid
 
         public bool inCustomView()
         {
-            return (mCustomView != null);
+            // The client tracks the full-screen view; this activity's mCustomView stays null.
+            return lennoxwebchromeclient != null && lennoxwebchromeclient.isZoomOpened;
         }
 
         public void hideCustomView()
@@ -304,7 +311,6 @@ namespace ZenreNex.Droid
                 customViewContainer.Visibility = ViewStates.Visible;
                 customViewContainer.AddView(view);
                 customViewCallback = callback;
-                callback.OnCustomViewHidden();
             }
             catch (Exception e)
             {

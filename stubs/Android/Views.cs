@@ -64,7 +64,7 @@ namespace Android.Views
 
     public interface IMenuItemOnMenuItemClickListener { bool OnMenuItemClick(IMenuItem item); }
     public interface IMenuItem { IMenuItem SetOnMenuItemClickListener(IMenuItemOnMenuItemClickListener menuItemClickListener); }
-    public interface IMenu { IMenuItem GetItem(int index); void RemoveItem(int id); }
+    public interface IMenu { IMenuItem GetItem(int index); void RemoveItem(int id); int Size(); }
     public abstract class ActionMode : Java.Lang.Object { public abstract IMenu Menu { get; } }
 }
 
@@ -160,6 +160,7 @@ namespace Android.Webkit
         public void SetWebViewClient(WebViewClient client) { this.client = client; }
         public void SetInitialScale(int scaleInPercent) { }
         public void ClearView() { }
+        public void Destroy() { }
         public bool CanGoBack() => false;
         public void GoBack() { }
         public static void SetWebContentsDebuggingEnabled(bool enabled) { }

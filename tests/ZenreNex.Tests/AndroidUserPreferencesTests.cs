@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using Xunit;
 using ZenreNex.Droid;
@@ -41,6 +42,24 @@ namespace ZenreNex.Tests
 
             Assert.Equal(when.AddMilliseconds(-456), new AndroidUserPreferences().GetDateTime("lastSync", 0));
             Assert.Equal(DateTime.MinValue, prefs.GetDateTime("lastSync", 1));
+        }
+
+        [Fact]
+        public void DateTimeReadsBackTheSameAfterTheDeviceRegionChanges()
+        {
+            var before = CultureInfo.CurrentCulture;
+            try
+            {
+                var when = new DateTime(2024, 3, 5, 14, 7, 9);
+                CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+                new AndroidUserPreferences().SetDateTime("lastSync", when, 0);
+                CultureInfo.CurrentCulture = new CultureInfo("en-US");
+                Assert.Equal(when, new AndroidUserPreferences().GetDateTime("lastSync", 0));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
         }
     }
 }
