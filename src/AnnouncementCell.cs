@@ -170,13 +170,13 @@ namespace ZenreNex
           // an empty URL instead.
           if (data.AnnouncementImage == "")
           {
-            // After this, the aspect stays AspectFit for later rows shown in a recycled cell,
-            // because the URL branch never restores AspectFill.
+            // The URL branch sets AspectFill back, so a recycled cell crops later real images.
             announcementImage.Aspect = Aspect.AspectFit;
             announcementImage.Source = "vrf_logo.png";
           }
           else
           {
+            announcementImage.Aspect = Aspect.AspectFill;
             announcementImage.ImageUrl = data.AnnouncementImage ?? "";
           }
           // The date uses the same format as the video row, for example "March 05,2024".

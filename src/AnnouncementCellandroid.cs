@@ -189,13 +189,14 @@ namespace ZenreNex
 					// the else branch.
 					if (anmt.AnnouncementImage == "")
 					{
-						// A recycled row that once showed the logo keeps AspectFit for later real
-						// images, since Aspect is never set back to AspectFill.
+						// The else branch sets AspectFill back, so a recycled row crops later real
+						// images as a fresh row does.
 						announcementImage.Aspect = Aspect.AspectFit;
 						announcementImage.Source = "vrf_logo.png";
 					}
 					else
 					{
+						announcementImage.Aspect = Aspect.AspectFill;
 						announcementImage.Source = anmt.AnnouncementImage ?? "";
 					}
 

@@ -256,8 +256,13 @@ namespace ZenreNex
                                 // A PDF field that does not contain ".pdf" is not downloaded. When
                                 // there is no network, no link and no PDF, the page just shows the
                                 // header and an empty viewer.
+                                ProgressBarHide();
                                 DisplayAlert("Error", "Announcement Pdf Error", "Ok");
                             }
+                        }
+                        else
+                        {
+                            ProgressBarHide();
                         }
                     }
                 }

@@ -15,6 +15,8 @@ namespace ZenreNex
 		ListView announcementListView;
 		ObservableCollection<ZenreNex.Data.BL.AnnouncementTable> announcementData=new ObservableCollection<ZenreNex.Data.BL.AnnouncementTable>();
 		int pageNo = 1;
+		// Set while a fetch thread runs, so a repeated LoadMore does not start a second one.
+		volatile bool isFetching;
 		public AnnouncementPage()
 		{
 			try
@@ -50,13 +52,15 @@ namespace ZenreNex
 				{
 					Console.WriteLine("gonna Fetch Data");
 					// Load the next page only when the cell for the second-to-last item asks. That
-					// gives the fetch a one-row head start before the user reaches the end.
-					if(currentAnnouncementData==announcementData[announcementData.Count-2])
+					// gives the fetch a one-row head start before the user reaches the end. A list
+					// of one item has no second-to-last item and asks for nothing.
+					if(announcementData.Count > 1 && currentAnnouncementData==announcementData[announcementData.Count-2])
 					{
 						Console.WriteLine("Fetching Data");
 						// The refetch has to be started from the UI thread because
-						// GetAnnouncementData reads announcementListView.ItemsSource.
-						Device.BeginInvokeOnMainThread(GetAnnouncementData);
+						// GetAnnouncementData reads announcementListView.ItemsSource. A request
+						// made while a fetch thread still runs is dropped.
+						Device.BeginInvokeOnMainThread(()=>{if(!isFetching) GetAnnouncementData();});
 					}
 				});
 			}
@@ -91,6 +95,7 @@ namespace ZenreNex
 		public void GetAnnouncementData()
 		{
 			var database_path = App.isVRFApplication ? Data.VRFDataConstants.VRFDatabasePath : Data.VRFDataConstants.MSDatabasePath;
+			isFetching = true;
 			System.Threading.Thread announcementGetDataThread = new System.Threading.Thread(new System.Threading.ThreadStart(() =>{
 				// The half-second pause runs on the worker thread, so the UI stays responsive
 				// while it waits.
@@ -120,8 +125,9 @@ namespace ZenreNex
 						pageNo = pageNo + 1;
 						if(announcementData != null){
 							// The assignment to ItemsSource is posted to the main thread because
-							// this code runs on a worker thread.
-							Device.BeginInvokeOnMainThread(()=>{announcementListView.ItemsSource = announcementData;});
+							// this code runs on a worker thread. By then the page may have been left
+							// by back, which drops the list.
+							Device.BeginInvokeOnMainThread(()=>{if(announcementListView != null) announcementListView.ItemsSource = announcementData;});
 						}
 					}
 				}
@@ -132,6 +138,7 @@ namespace ZenreNex
 				}finally
 				{
 					announcementManager = null;
+					isFetching = false;
 				}
 			}));
 			announcementGetDataThread.Start ();

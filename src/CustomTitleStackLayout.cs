@@ -116,11 +116,11 @@ namespace ZenreNex
               {
                   if (navToRoot)
                   {
-                      // Index 0 is the root page and is kept. The loop removes index 1 upward, but
-                      // each removal shifts later pages down while Count shrinks. With a stack of
-                      // [root, A, B, C], it removes A (index 1), then C (index 2 in [root, B, C]),
-                      // and stops with [root, B]. PopAsync then returns to root.
-                      for (int i = 1; i < Navigation.NavigationStack.Count; i++)
+                      // Index 0 is the root page and the last index the current page; both are
+                      // kept. The loop removes the pages between them from the top down, so no
+                      // removal shifts a page it has yet to reach. With a stack of [root, A, B, C],
+                      // it removes B, then A, and stops with [root, C]. PopAsync then returns to root.
+                      for (int i = Navigation.NavigationStack.Count - 2; i > 0; i--)
                       {
                           this.Navigation.RemovePage(Navigation.NavigationStack.ElementAt(i));
                       }

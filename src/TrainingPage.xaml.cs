@@ -108,8 +108,7 @@ namespace ZenreNex
                 {
                     try
                     {
-                        // This is also logged under OpenDialer, though it opens a browser.
-                        GASCall.Track_App_Event(GAEventCategory.OpenDialer, "Contact Us Page - www.ZenreNex.example in Browser");
+                        GASCall.Track_App_Event(GAEventCategory.OpenBrowser, "Contact Us Page - www.ZenreNex.example in Browser");
                         Device.OpenUri(new Uri(VRFConstants.OfficialLink));
                     }
                     catch (Exception ex)

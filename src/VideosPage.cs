@@ -29,6 +29,11 @@ namespace ZenreNex
 		/// </summary>
 		private int pageNo;
 
+		/// <summary>
+		/// Set while a fetch thread runs, so a repeated LoadMore does not start a second one.
+		/// </summary>
+		private volatile bool isFetching;
+
 		public VideosPage()
 		{
 			pageNo = 1;
@@ -99,6 +104,7 @@ namespace ZenreNex
 		public void GetVideoData()
 		{
 			string databasePath = App.isVRFApplication ? VRFDataConstants.VRFDatabasePath : VRFDataConstants.MSDatabasePath;
+			isFetching = true;
 			// Runs on its own thread so the database read stays off the UI thread. ItemsSource is
 			// only assigned through BeginInvokeOnMainThread.
 			Thread aThread = new Thread(delegate ()
@@ -123,9 +129,11 @@ namespace ZenreNex
 						pageNo++;
 						if (videoData != null)
 						{
+							// The page may have been left by back, which drops the list, before this runs.
 							Device.BeginInvokeOnMainThread(delegate
 							{
-								videosListView.ItemsSource = videoData;
+								if (videosListView != null)
+									videosListView.ItemsSource = videoData;
 							});
 						}
 					}
@@ -138,6 +146,7 @@ namespace ZenreNex
 				finally
 				{
 					videoManager = null;
+					isFetching = false;
 				}
 			});
 			aThread.Start();
@@ -173,15 +182,19 @@ namespace ZenreNex
 				Task.Factory.StartNew(delegate
 				{
 					Console.WriteLine("gonna Fetch Data");
-					// Only the second-to-last item triggers a fetch. With fewer than two items,
-					// the index goes below zero and throws inside the task, where the surrounding
-					// catch does not reach it.
-					if (currentVideoData == videoData[videoData.Count - 2])
+					// Only the second-to-last item triggers a fetch. With fewer than two items
+					// there is none, and nothing is fetched.
+					if (videoData.Count > 1 && currentVideoData == videoData[videoData.Count - 2])
 					{
 						Console.WriteLine("Fetching Data");
 						// GetVideoData is started from the main thread, but it still does its
-						// reading on a new background thread.
-						Device.BeginInvokeOnMainThread(GetVideoData);
+						// reading on a new background thread. A request made while a fetch thread
+						// still runs is dropped.
+						Device.BeginInvokeOnMainThread(delegate
+						{
+							if (!isFetching)
+								GetVideoData();
+						});
 					}
 				});
 				Console.WriteLine("gonna Fetch Data End");

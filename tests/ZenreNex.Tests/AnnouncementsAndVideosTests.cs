@@ -1,3 +1,4 @@
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -83,6 +84,52 @@ namespace ZenreNex.Tests
                 File.WriteAllText(Path.Combine(folder, "announcements.json"), announcements);
                 File.WriteAllText(Path.Combine(folder, "videos.json"), videos);
             }
+        }
+
+        [Fact]
+        public void LoadMoreAskedAgainWhileFetchingLoadsOnePage()
+        {
+            TestHost.EnsureServer();
+            string file = Path.Combine(TestHost.DataFolder, "0", "announcements.json");
+            string announcements = File.ReadAllText(file);
+            File.WriteAllText(file, "[" + string.Join(",", Enumerable.Range(10, 35).Select(d =>
+                "{\"AnnouncementID\":9" + d + ",\"AnnouncementTitle\":\"Note " + d + "\",\"AnnouncementImage\":\"\",\"AnnouncementDate\":\"2023-01-01T09:" + d + ":00\"}")) + "]");
+            try
+            {
+                var phone = TestHost.StartOn(true);
+                phone.Do("tap Announcements");
+                phone.WaitFor("Note 35");
+                var page = (AnnouncementPage)Xamarin.Forms.Application.Current.MainPage.Navigation.NavigationStack.Last();
+                var list = (ObservableCollection<Data.BL.AnnouncementTable>)((Xamarin.Forms.ListView)((Xamarin.Forms.StackLayout)page.Content).Children[1]).ItemsSource;
+                // The second-to-last row's cell set up again while scrolling, as its first setup's fetch runs.
+                page.LoadMore(list[list.Count - 2]);
+                page.LoadMore(list[list.Count - 2]);
+                Assert.Equal(20, Regex.Matches(phone.WaitFor("Note 25"), "row:").Count);
+                Assert.Equal(30, Regex.Matches(phone.WaitFor("Note 15"), "row:").Count);
+                phone.Stop();
+            }
+            finally
+            {
+                File.WriteAllText(file, announcements);
+            }
+        }
+
+        [Fact]
+        public void LeavingAListWhileItsFetchIsPostedDoesNotCrash()
+        {
+            var phone = TestHost.StartOn(true);
+            var navigation = Xamarin.Forms.Application.Current.MainPage.Navigation;
+            foreach (string tile in new[] { "Announcements", "Videos" })
+            {
+                phone.Do("tap " + tile);
+                var page = navigation.NavigationStack.Last();
+                Thread.Sleep(1500); // the fetch thread has posted its list; the queue is not run meanwhile
+                // Android sends Disappearing as the page is popped, before the list's posted assignment runs.
+                phone.Screen.Targets.First(t => t.Text.Contains("back_icon.png")).Tap();
+                page.SendDisappearing();
+                Assert.Contains("Technical Publications", phone.Settle());
+            }
+            phone.Stop();
         }
 
         [Fact]

@@ -34,6 +34,22 @@ namespace ZenreNex.Tests
         }
 
         [Fact]
+        public void BackToTheRootFromADeepStackLandsOnHome()
+        {
+            var phone = TestHost.StartOn(true);
+            var navigation = Xamarin.Forms.Application.Current.MainPage.Navigation;
+            foreach (string title in new[] { "A", "B", "C" })
+                navigation.PushAsync(new Xamarin.Forms.ContentPage { Title = title });
+            var top = new Xamarin.Forms.ContentPage();
+            top.Content = new CustomTitleStackLayout(top, "Error codes", true);
+            navigation.PushAsync(top);
+            phone.Settle();
+            Assert.Contains("Technical Publications", phone.Do("tap back_icon.png"));
+            Assert.Single(navigation.NavigationStack);
+            phone.Stop();
+        }
+
+        [Fact]
         public void MostUsedTileComesFirstOnTheNextHome()
         {
             var phone = TestHost.StartOn(true);
