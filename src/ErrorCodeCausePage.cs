@@ -452,9 +452,9 @@ namespace ZenreNex
 		}
 
 		/// <summary>
-		/// Waits 10 ms so the hidden labels have been laid out, then copies their heights.
-		/// Afterwards it clears heightMeasureDict and emptyStack, so only the first call after
-		/// construction finds anything to measure.
+		/// Waits 10 ms so the hidden labels have been laid out, then copies their heights on the
+		/// main thread, which lays them out. Afterwards it clears heightMeasureDict and emptyStack,
+		/// so only the first call after construction finds anything to measure.
 		/// </summary>
 		void SetErrorContentLabelHeight(int index)
 		{
@@ -471,20 +471,20 @@ namespace ZenreNex
 																														   ErrorCodeCarouselContent.causeDescLabel.HeightRequest = metcauseContent.Height;
 																														   Console.WriteLine("Set Height "+metcauseContent.Height +"  "+DateTime.Now) ;
 																													   }
-																												   });
-																					HeightListDict = new Dictionary<int, double>();
-																					for (int i = 0; i < heightMeasureDict.Count; i++)
-																					{
-																						// Adds a 20% margin to the measured height, so a
-																						// label measured at 100 is stored as 120.
-																						HeightListDict.Add(i, GetLabelForHeightByIndex(i).Height * 1.2);
-																					}
+																													   // The page appearing again finds nothing left to measure; the heights measured before stay.
+																													   if (heightMeasureDict.Count == 0)
+																														   return;
+																													   HeightListDict = new Dictionary<int, double>();
+																													   for (int i = 0; i < heightMeasureDict.Count; i++)
+																													   {
+																														   // Adds a 20% margin to the measured height, so a
+																														   // label measured at 100 is stored as 120.
+																														   HeightListDict.Add(i, GetLabelForHeightByIndex(i).Height * 1.2);
+																													   }
 
-																					heightMeasureDict.Clear();
-																					Device.BeginInvokeOnMainThread(() =>
-																					{
-																						emptyStack.Children.Clear();
-																					});
+																													   heightMeasureDict.Clear();
+																													   emptyStack.Children.Clear();
+																												   });
 																				}));
 				threadSetCauseContentHeight.Start();
 			}

@@ -39,7 +39,6 @@ namespace ZenreNex
         private Image downloadImage;
         private Image swapImage;
         private ExtendedLabel lineLabel;
-        private int carouselPosition;
         bool isMock = false;
         AbsoluteLayout topAbslayout;
 
@@ -80,27 +79,27 @@ namespace ZenreNex
                         VerticalOptions = LayoutOptions.Center,
                         BackgroundColor = Color.Transparent,
                     };
-                    // The template picks its image from announcementTop3Data by a running counter
-                    // rather than by the bound item, so the two only line up if templates are
-                    // created in item order and the counter is reset to 0 before ItemsSource is
-                    // assigned. GetAnnouncementData resets it. An empty AnnouncementImage, which
-                    // the placeholder item always has, shows the half-size logo instead of the
-                    // bound image.
-                    if (announcementTop3Data[carouselPosition].AnnouncementImage == "")
+                    // The template picks its image by the item bound to it, as the carousel makes
+                    // its views in any order, more of them than items, and binds them again. An
+                    // empty AnnouncementImage, which the placeholder item always has, shows the
+                    // half-size logo instead of the bound image.
+                    announceImage.BindingContextChanged += (sender, e) =>
                     {
-                        announceImage.Aspect = Aspect.AspectFit;
-                        announceImage.WidthRequest = deviceWidth / 2;
-                        announceImage.HeightRequest = SizeHeight(207.5) / 2;
-                        announceImage.Source = "vrf_logo.png";
-                    }
-                    else
-                    {
-                        announceImage.SetBinding(Image.SourceProperty, "AnnouncementImage");
-                    }
-                    // Advances the shared counter for the next template call. The counter is a
-                    // field, so any other code that resets or reads carouselPosition changes which
-                    // item the next template inspects.
-                    carouselPosition++;
+                        if ((announceImage.BindingContext as AnnouncementTable)?.AnnouncementImage == "")
+                        {
+                            announceImage.Aspect = Aspect.AspectFit;
+                            announceImage.WidthRequest = deviceWidth / 2;
+                            announceImage.HeightRequest = SizeHeight(207.5) / 2;
+                            announceImage.Source = "vrf_logo.png";
+                        }
+                        else
+                        {
+                            announceImage.Aspect = Aspect.Fill;
+                            announceImage.WidthRequest = deviceWidth;
+                            announceImage.HeightRequest = SizeHeight(207.5);
+                            announceImage.SetBinding(Image.SourceProperty, "AnnouncementImage");
+                        }
+                    };
 
                     gridCarousel = new Grid
                     {
@@ -202,7 +201,6 @@ namespace ZenreNex
         /// </summary>
         void InitializePage()
         {
-            carouselPosition = 0;
             deviceWidth = DeviceInfo.deviceWidth;
             this.BackgroundColor = ColorCodes.VRF_Brown;
             // Every manager created on this page opens this path, so it must be set before any
@@ -446,9 +444,6 @@ namespace ZenreNex
 
         void OnBoardScreen()
         {
-            // This local counter hides the page field, so the onboarding templates index
-            // onBoardImages from 0 on their own, separately from the announcement carousel.
-            int carouselPosition = 0;
             onBoardCarouselView = new Xamarin.Forms.CarouselView {  WidthRequest = deviceWidth-SizeWidth(20), HeightRequest = DeviceInfo.deviceHeight-SizeHeight(40), HorizontalOptions = LayoutOptions.Center, VerticalOptions = LayoutOptions.Center,
                 ItemTemplate = new DataTemplate(() =>
                 {
@@ -459,8 +454,10 @@ namespace ZenreNex
                         HeightRequest = DeviceInfo.deviceHeight-SizeHeight(40),
                         HorizontalOptions = LayoutOptions.Center,
                         VerticalOptions = LayoutOptions.Center,
-                        Source = onBoardImages[carouselPosition],
                     };
+                    // The image is the item bound to the view, as the carousel makes its views in
+                    // any order and more of them than items.
+                    onboardImage.SetBinding(Image.SourceProperty, ".");
                    
 
                     // Each onboarding page is a grid with the image in row 0. The Auto row stays
@@ -479,7 +476,6 @@ namespace ZenreNex
                     };
                     gridOnBoard.Children.Add(onboardImage, 0, 0);
 
-                    carouselPosition++;
                     return gridOnBoard;
                 })
             };
@@ -687,9 +683,6 @@ namespace ZenreNex
         {
             AnnouncementManager annonceManager = new AnnouncementManager(databasePath);
 
-            // The template counter is reset here, before ItemsSource is replaced below, so the
-            // templates built for the new items start reading at index 0.
-            carouselPosition = 0;
             try
             {
                 isMock = false;
@@ -1020,9 +1013,8 @@ namespace ZenreNex
                             indicatorButton.BackgroundColor = Color.White;
                         }
                         onBoardindicatorStack.Children.Add(indicatorButton);
-
-                        OnBoarddotIndicatorView.Children.Add(onBoardindicatorStack);
                     }
+                    OnBoarddotIndicatorView.Children.Add(onBoardindicatorStack);
 
                 }
             }

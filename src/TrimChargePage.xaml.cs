@@ -130,15 +130,19 @@ namespace ZenreNex
             showPipeline();
             if (isNextGen)
             {
-                // The next-gen layout hides box sizes 1 and 3. Hiding them does not clear their
-                // entries, so text already in them still goes into the total and the share text.
+                // The next-gen layout hides box sizes 1 and 3, and clears their entries so text
+                // left in them does not go into the total and the share text.
                 nextgen.IsVisible = true;
                 msbox1.IsVisible = false;
                 msbox3.IsVisible = false;
+                msentry1.Text = "";
+                msentry3.Text = "";
             }
             else
             {
                 nextgen.IsVisible = false;
+                msbox1.IsVisible = true;
+                msbox3.IsVisible = true;
             }
         }
 

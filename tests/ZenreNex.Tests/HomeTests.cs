@@ -1,4 +1,7 @@
+using System.Linq;
+using Xamarin.Forms;
 using Xunit;
+using ZenreNex.Data.BL;
 
 namespace ZenreNex.Tests
 {
@@ -51,6 +54,26 @@ namespace ZenreNex.Tests
             again.Stop();
             int contact = home.IndexOf("Contact us"), videos = home.IndexOf("Videos"), announcements = home.IndexOf("Announcements");
             Assert.True(contact < videos && videos < announcements, home);
+        }
+
+        [Fact]
+        public void CarouselViewsShowTheImageOfTheItemBoundToThem()
+        {
+            var phone = TestHost.StartOn(true);
+            var carousel = Application.Current.MainPage.Navigation.NavigationStack.Last().Descendants().OfType<Xamarin.Forms.CarouselView>().First();
+            var items = carousel.ItemsSource.Cast<AnnouncementTable>().ToList();
+            Image Image(View view) => view.Descendants().OfType<Image>().Single();
+            // A looping carousel makes more views than items, in any order, and binds a view again to another item.
+            var views = items.Concat(items).Select(item => (View)carousel.ItemTemplate.CreateContent()).ToList();
+            for (int i = 0; i < views.Count; i++)
+            {
+                views[i].BindingContext = items[i % items.Count];
+                Assert.Equal("File: vrf_logo.png", Image(views[i]).Source.ToString());
+            }
+            views[0].BindingContext = new AnnouncementTable { AnnouncementImage = "https://example.com/images/odu-a.png" };
+            Assert.Equal("Uri: https://example.com/images/odu-a.png", Image(views[0]).Source.ToString());
+            Assert.Equal(Aspect.Fill, Image(views[0]).Aspect);
+            phone.Stop();
         }
     }
 }

@@ -109,6 +109,21 @@ namespace ZenreNex.Tests
         }
 
         [Fact]
+        public void VrfNextGenBoxesOneAndThree()
+        {
+            var phone = OpenVrf();
+            var page = Open(phone, "ZX-L4M-144-VRB", "V33B");
+            phone.Do("tap Heat recovery");
+            Assert.Contains("V8MSBB01", phone.Do("tap Next"));
+            // standard box 1: 0.66; + V33B 3.9 + ODU 4.4
+            Assert.Equal("8.96", Set(page, "msentry1", "1"));
+            // the Next Gen layout drops box 1; its size 2 counts 2.2
+            page.showHeatRecoveryUnit(true);
+            Assert.Equal("10.50", Set(page, "msentry2", "1"));
+            phone.Stop();
+        }
+
+        [Fact]
         public void MiniSplitSingleZoneQuarterInch()
         {
             var phone = TestHost.StartOn(false);
