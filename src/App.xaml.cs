@@ -60,6 +60,11 @@ namespace ZenreNex
         /// count check.
         /// </summary>
         bool isLastSync;
+        /// <summary>
+        /// Per application id, the token that ends the running load's wait before its next
+        /// attempt; null while no load runs for that id.
+        /// </summary>
+        List<CancellationTokenSource> loadRetryWaits = new List<CancellationTokenSource>() { null, null };
         public App()
         {
             try
@@ -164,6 +169,16 @@ namespace ZenreNex
         /// </summary>
         public void LoadAllData(int applicationId)
         {
+            // One load per id: while one runs, a call only ends its wait so it retries at once.
+            lock (loadRetryWaits)
+            {
+                if (loadRetryWaits[applicationId] != null)
+                {
+                    loadRetryWaits[applicationId].Cancel();
+                    return;
+                }
+                loadRetryWaits[applicationId] = new CancellationTokenSource();
+            }
             // The async lambda makes StartNew return a task that finishes at the lambda's first
             // await, and nothing waits on it. LoadAllData therefore returns at once and the
             // download runs in the background. Exceptions inside are caught below and logged, not
@@ -174,14 +189,18 @@ namespace ZenreNex
                 {
                     int i = 0;
                     // At most four attempts (i = 0 to 3). Every attempt after the first waits 60
-                    // seconds, so a run that never completes spends at least three minutes waiting
-                    // before it gives up.
+                    // seconds, unless a call to LoadAllData for this id ends the wait, so a run that
+                    // never completes spends up to three minutes waiting before it gives up.
                     while (i <= 3)
                     {
                         Console.WriteLine("do Start "+ applicationId);
                         if (i > 0)
                         {
-                            await Task.Delay(60000);
+                            await Task.Delay(60000, loadRetryWaits[applicationId].Token).ContinueWith(t => { });
+                            lock (loadRetryWaits)
+                            {
+                                loadRetryWaits[applicationId] = new CancellationTokenSource();
+                            }
                         }
 
                         Console.WriteLine("do "+i);
@@ -253,8 +272,8 @@ namespace ZenreNex
                                     }
 
                                 }
-                                //Document category data
-                                if (!sharedPreference.GetBool(VRFConstants.IsGetDocumentCategoryKey, applicationId) && await LoadDocumentCategoryData(applicationId))
+                                //Document category data; once they are in, a later attempt goes on to the documents
+                                if (sharedPreference.GetBool(VRFConstants.IsGetDocumentCategoryKey, applicationId) || await LoadDocumentCategoryData(applicationId))
                                 {
                                     sharedPreference.SetBool(VRFConstants.IsGetDocumentCategoryKey, true, applicationId);
                                     //All Document data
@@ -320,7 +339,7 @@ namespace ZenreNex
                                 // Reads false while the incremental sync is in progress and is set
                                 // true only after it succeeds.
                                 sharedPreference.SetBool(VRFConstants.IsLastSyncDateKey, false, applicationId);
-                                AppUpdate(applicationId);
+                                await AppUpdate(applicationId);
                                 // On failure LastSyncDate keeps its old value, so the next attempt
                                 // asks for changes from the same point again.
                                 if (await LoadLastTimeSync(lastSyncDate, applicationId)) // VRF Data sync
@@ -383,6 +402,13 @@ namespace ZenreNex
                 {
                     Logger.LogMsg(LogType.Error, MethodBase.GetCurrentMethod().Name + " " + ex.Message, string.Empty);
                 }
+                finally
+                {
+                    lock (loadRetryWaits)
+                    {
+                        loadRetryWaits[applicationId] = null;
+                    }
+                }
             });
 
         }
@@ -437,7 +463,10 @@ namespace ZenreNex
                 }
 
             }
-            catch (Exception e) { }
+            catch (Exception ex)
+            {
+                Logger.LogMsg(LogType.Error, MethodBase.GetCurrentMethod().Name + " " + ex.Message, string.Empty);
+            }
         }
 
 
@@ -1028,9 +1057,9 @@ namespace ZenreNex
         {
             // Formatted as a 12-hour clock with an AM/PM marker, so 14:05:09 becomes 02:05:09 PM.
             // LoadAllData stores the value from DateTime.UtcNow, but the text carries no time
-            // zone. The current culture supplies the date and time separators and the AM/PM
-            // designator.
-            var dateAndTime = lastSyncDate.ToString("MM/dd/yyyy hh:mm:ss tt");
+            // zone. The invariant culture supplies the separators and the AM/PM designator, so
+            // the server reads the same text whatever the phone's culture.
+            var dateAndTime = lastSyncDate.ToString("MM/dd/yyyy hh:mm:ss tt", System.Globalization.CultureInfo.InvariantCulture);
 
             if ((int)ApplicationType.VRF == applicationId)
             {
@@ -1119,7 +1148,8 @@ namespace ZenreNex
             System.Console.WriteLine("OnResume");
 
 
-            // Restarts the background load for any id whose last run did not reach completion.
+            // Restarts the background load for any id whose last run did not reach completion;
+            // a load still running for that id retries at once instead.
             foreach (int id in dblist)
             {
                 //Loop through id if upgrade is not completed then retry agaion to upgrade

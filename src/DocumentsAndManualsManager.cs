@@ -455,10 +455,19 @@ namespace ZenreNex
 
         public int DeleteAllDocuments()
         {
-            // This method takes no lock and has no try/finally, so it can run at the same time as
-            // the locked methods, and an exception here reaches the caller.
-            var conn = new SQLite.SQLiteConnection(DatabasePath, true);
-            return conn.DeleteAll<DocumentTable>();
+            lock (_object)
+            {
+                var conn = new SQLite.SQLiteConnection(DatabasePath, true);
+                try
+                {
+                    // There is no catch, so an exception here reaches the caller.
+                    return conn.DeleteAll<DocumentTable>();
+                }
+                finally
+                {
+                    conn.Close();
+                }
+            }
         }
 
         public int GetDocumentsCount()

@@ -41,12 +41,13 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateVideos(IEnumerable<VideoTable> items)
         {
-            // The lock is taken before the connection opens and is released in finally after
-            // Close, so no other sync method writes between this method's reads and its commit.
-            Monitor.Enter(_object);
             // The second argument is SQLite-net's storeDateTimeAsTicks. Every method here passes
             // true, so DateTime columns are written and read back the same way.
             var database = new SQLiteConnection(DatabasePath,true);
+            // The lock is taken once the connection is open, so a failed open leaves it free, and
+            // it is released in finally after Close, so no other sync method writes between this
+            // method's reads and its commit.
+            Monitor.Enter(_object);
             try
             {
                 // One transaction around the whole batch. A failure part way through reaches the
@@ -120,8 +121,8 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateAnnouncement(IEnumerable<AnnouncementTable> items)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
                 database.BeginTransaction();
@@ -181,8 +182,8 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateErrorCodeCategory(IEnumerable<ErrorCodeCategoryTable> items)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
                 database.BeginTransaction();
@@ -242,8 +243,8 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateErrorCode(IEnumerable<ErrorCodeTable> items)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
                 database.BeginTransaction();
@@ -303,8 +304,8 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateDocumentCategory(IEnumerable<DocumentCategoryTable> items)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
                 database.BeginTransaction();
@@ -364,8 +365,8 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateDocumentSubCategory(IEnumerable<DocumentSubCategoryTable> items)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
                 database.BeginTransaction();
@@ -426,8 +427,8 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateDocuments(IEnumerable<DocumentTable> items)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
                 database.BeginTransaction();
@@ -490,8 +491,8 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateQRImagesOrPdf(IEnumerable<QRImagePdfTable> items)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
                 database.BeginTransaction();
@@ -556,8 +557,8 @@ namespace ZenreNex
         /// </summary>
         public bool DeleteImageOrPdf(int quickRefId)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
 
@@ -597,8 +598,8 @@ namespace ZenreNex
         /// </summary>
         public bool DeleteOneColumn(int quickRefId)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
 
@@ -637,8 +638,8 @@ namespace ZenreNex
         /// </summary>
         public bool DeleteTwoColumn(int quickRefId)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
 
@@ -727,9 +728,12 @@ namespace ZenreNex
                         {
                             var itemsCategory = new List<QRCategoryTable>();
                             itemsCategory.Add(item);
-                            // isSuccessful is assigned from each category write, so the value
-                            // returned reflects the last item processed through this branch.
-                            isSuccessful = UpdateQRCategories(itemsCategory);
+                            // A failed category write clears isSuccessful; a later success
+                            // does not set it back.
+                            if (!UpdateQRCategories(itemsCategory))
+                            {
+                                isSuccessful = false;
+                            }
 
                         }
 
@@ -747,7 +751,10 @@ namespace ZenreNex
                         {
                             var itemsCategory = new List<QRCategoryTable>();
                             itemsCategory.Add(item);
-                            isSuccessful = UpdateQRCategories(itemsCategory);
+                            if (!UpdateQRCategories(itemsCategory))
+                            {
+                                isSuccessful = false;
+                            }
 
                         }
 
@@ -767,7 +774,10 @@ namespace ZenreNex
                         {
                             var itemsCategory = new List<QRCategoryTable>();
                             itemsCategory.Add(item);
-                            isSuccessful = UpdateQRCategories(itemsCategory);
+                            if (!UpdateQRCategories(itemsCategory))
+                            {
+                                isSuccessful = false;
+                            }
 
                         }
 
@@ -791,8 +801,8 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateQRCategories(IEnumerable<QRCategoryTable> items)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
                 database.BeginTransaction();
@@ -855,8 +865,8 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateQROneColumnStep(IEnumerable<QROneColumnStepTable> items)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
                 database.BeginTransaction();
@@ -919,8 +929,8 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateQRTwoColumnStep(IEnumerable<QRTwoColumnStepTable> items)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
                 database.BeginTransaction();
@@ -984,8 +994,8 @@ namespace ZenreNex
         /// </summary>
         public bool UpdateDownloadedDocuments(IEnumerable<DocumentTable> items)
         {
-            Monitor.Enter(_object);
             var database = new SQLiteConnection(DatabasePath,true);
+            Monitor.Enter(_object);
             try
             {
                 database.BeginTransaction();
@@ -1003,8 +1013,8 @@ namespace ZenreNex
                             if(!dtb.DocumentLink.Equals(dc.DocumentLink))
                             {
                                 dtb.ID = dtb.ID;
-                                // IsUpdated is reset in both branches. Only IsUpdateAvailable
-                                // depends on whether the link changed.
+                                // IsUpdated is reset in both branches. Only a changed link raises
+                                // IsUpdateAvailable.
                                 dtb.IsUpdated = false;
                                 dtb.IsUpdateAvailable = true;
                                 dtb.DocumentLink = dc.DocumentLink;
@@ -1016,9 +1026,8 @@ namespace ZenreNex
                             {
                                 dtb.ID = dtb.ID;
                                 dtb.IsUpdated = false;
-                                // The links match, so the local copy is current and any earlier
-                                // update flag is cleared.
-                                dtb.IsUpdateAvailable = false;
+                                // The links match. An earlier sync may already have stored the new
+                                // link, so a pending update flag stays until the user updates.
                                 dtb.DocumentLink = dc.DocumentLink;
                                 dtb.DocumentTitle = dc.DocumentTitle;
                                 dtb.Category = dc.Category;

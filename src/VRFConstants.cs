@@ -528,7 +528,7 @@ namespace ZenreNex
         public static string AreQRsDownloaded = "QRDownloaded";
 
         public static string AreOneStepColumnsDownloaded = "DocumentsDownloaded";
-        public static string AreTwoStepColumnDownloaded = "QRDownloaded";
+        public static string AreTwoStepColumnDownloaded = "TwoStepColumnDownloaded";
         public static string AreImagePdfsDownloaded = "QRImagePdfDownloaded";
 
         public static string AreIndividualQRsDownloaded = "IndidivualQRDownloaded";

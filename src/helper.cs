@@ -160,12 +160,12 @@ namespace ZenreNex
                     {
                         while ((line = sr.ReadLine()) != null)
                         {
-                            str = str + line;
+                            str = str + line + Environment.NewLine;
                         }
                     }
                 }
 
-                string strMerge = str + Environment.NewLine + DateTime.UtcNow.ToString() + ": " + msg;
+                string strMerge = str + DateTime.UtcNow.ToString() + ": " + msg;
                 File.WriteAllText(fullFilePath, strMerge);
                 //After writing done make the memory free.
                 strMerge = string.Empty;

@@ -1,7 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using SQLite;
 using Xunit;
@@ -115,6 +117,113 @@ namespace ZenreNex.Tests
             {
                 Android.Net.ConnectivityManager.NetworkOn = true;
             }
+        }
+
+        [Fact]
+        public void FirstStartRetriesADownloadThatFailedOnceResumed()
+        {
+            string file = Served(0, "documents"), saved = File.ReadAllText(file);
+            try
+            {
+                File.WriteAllText(file, "not json"); // the server answers 500
+                var phone = TestHost.Start();
+                phone.Do("tap VRF");
+                for (var until = DateTime.UtcNow.AddSeconds(20); !App.isUpdateComplete[0]
+                    && !App.sharedPreference.GetBool("IsFirstTimeQRDBCleared", 0) && DateTime.UtcNow < until;)
+                    phone.Do("wait 0.05");
+                Assert.False(App.isUpdateComplete[0]);
+                Assert.Equal(DateTime.MinValue, App.sharedPreference.GetDateTime(VRFConstants.LastSyncDateKey, 0));
+                File.WriteAllText(file, saved);
+                phone.Do("pause");
+                phone.Do("resume");
+                TestHost.WaitSynced(phone);
+                using (var db = Db(phone, 0))
+                    Assert.Equal(JArray.Parse(saved).Count, db.Table<DocumentTable>().Count());
+                phone.Stop();
+            }
+            finally
+            {
+                File.WriteAllText(file, saved);
+            }
+        }
+
+        [Fact]
+        public void NextStartInAnotherCultureKeepsItsSyncPointUntilASyncSucceeds()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            string file = Served(0, "announcements"), saved = File.ReadAllText(file);
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("ja-JP");
+                var phone = TestHost.Start();
+                phone.Do("tap VRF");
+                TestHost.WaitSynced(phone);
+                phone.Stop();
+                DateTime synced = App.sharedPreference.GetDateTime(VRFConstants.LastSyncDateKey, 0);
+                File.WriteAllText(file, "not json");
+                var again = TestHost.Start(phone.Folder);
+                for (var until = DateTime.UtcNow.AddSeconds(10); !App.isUpdateComplete[1] && DateTime.UtcNow < until;)
+                    again.Do("wait 0.05");
+                again.Do("wait 1");
+                Assert.False(App.isUpdateComplete[0]);
+                Assert.Equal(synced, App.sharedPreference.GetDateTime(VRFConstants.LastSyncDateKey, 0));
+                var announcements = JArray.Parse(saved);
+                announcements[0]["AnnouncementTitle"] = "Price list updated";
+                announcements[0]["UpdatedDate"] = DateTime.UtcNow.AddSeconds(1).ToString("s");
+                File.WriteAllText(file, announcements.ToString());
+                again.Do("pause");
+                again.Do("resume");
+                TestHost.WaitSynced(again);
+                using (var db = Db(again, 0))
+                    Assert.Contains("Price list updated", db.Table<AnnouncementTable>().ToList().Select(a => a.AnnouncementTitle));
+                again.Stop();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                File.WriteAllText(file, saved);
+            }
+        }
+
+        [Fact]
+        public void NextStartHasItsMissingErrorCodesInOnceItsSyncIsComplete()
+        {
+            var phone = TestHost.Start();
+            phone.Do("tap VRF");
+            TestHost.WaitSynced(phone);
+            phone.Stop();
+            App.sharedPreference.SetBool(VRFConstants.IsGetAllErrorCodeKey, false, 0);
+            using (var db = Db(phone, 0))
+                db.DeleteAll<ErrorCodeTable>();
+            var again = TestHost.Start(phone.Folder);
+            for (var until = DateTime.UtcNow.AddSeconds(10); !App.isUpdateComplete[0] && DateTime.UtcNow < until;)
+                Thread.Sleep(1);
+            using (var db = Db(again, 0))
+                Assert.Equal(JArray.Parse(File.ReadAllText(Served(0, "errorcodes"))).Count, db.Table<ErrorCodeTable>().Count());
+            TestHost.WaitSynced(again);
+            again.Stop();
+        }
+
+        [Fact]
+        public void MergeKeepsAPendingDocumentUpdateAndAFailedOpenLeavesTheLockFree()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "zenrenex-merge-" + Guid.NewGuid().ToString("N") + ".db3");
+            using (var db = new SQLiteConnection(path, true))
+            {
+                db.CreateTable<DocumentTable>();
+                db.CreateTable<DownloadedDocumentsTable>();
+                db.Insert(new DocumentTable { DocumentID = 7, DocumentLink = "files/a.pdf" });
+                db.Insert(new DownloadedDocumentsTable { DocumentID = 7, DocumentLink = "files/a.pdf" });
+            }
+            var manager = new LastTimeSyncManager(path);
+            Assert.True(manager.UpdateDocuments(new[] { new DocumentTable { DocumentID = 7, DocumentLink = "files/b.pdf" } }));
+            Assert.True(manager.UpdateDocuments(new[] { new DocumentTable { DocumentID = 7, DocumentLink = "files/b.pdf" } }));
+            using (var db = new SQLiteConnection(path, true))
+                Assert.True(db.Table<DownloadedDocumentsTable>().Single().IsUpdateAvailable);
+
+            var unopened = new LastTimeSyncManager(Path.Combine(Path.GetTempPath(), "zenrenex-none-" + Guid.NewGuid().ToString("N"), "x.db3"));
+            Assert.ThrowsAny<Exception>(() => unopened.UpdateVideos(new VideoTable[0]));
+            Assert.True(Task.Run(() => manager.UpdateVideos(new VideoTable[0])).Wait(5000), "the sync lock stayed held");
         }
     }
 }

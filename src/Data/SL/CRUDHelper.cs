@@ -111,9 +111,16 @@ namespace ZenreNex.Data.SL
             lock (_object)
             {
                 var connection = new SQLiteConnection(databasePath, true);
-                string query = "SELECT * FROM sqlite_master WHERE type = 'table' AND name = @name";
-                var command = connection.CreateCommand(query, tableName);
-                return command.ExecuteScalar<string>() != null;
+                try
+                {
+                    string query = "SELECT * FROM sqlite_master WHERE type = 'table' AND name = @name";
+                    var command = connection.CreateCommand(query, tableName);
+                    return command.ExecuteScalar<string>() != null;
+                }
+                finally
+                {
+                    connection.Close();
+                }
             }
         }
 
@@ -123,17 +130,24 @@ namespace ZenreNex.Data.SL
         public void CreateTable(string tableName)
         {
             var connection = new SQLiteConnection(databasePath, true);
-            if (tableName.Equals("ErrorCodeCategoryTable"))
+            try
             {
-                connection.CreateTable<ErrorCodeCategoryTable>();
+                if (tableName.Equals("ErrorCodeCategoryTable"))
+                {
+                    connection.CreateTable<ErrorCodeCategoryTable>();
+                }
+            }
+            finally
+            {
+                connection.Close();
             }
         }
 
         /// <summary>
         /// Appends pid to the URL, using '?' when the URL has no query yet and '&amp;' when it
-        /// does, so for example ".../list" becomes ".../list?pid=0". Returns an empty string when
-        /// the app is in the background or the request throws; callers cannot tell that apart from
-        /// an empty reply.
+        /// does, so for example ".../list" becomes ".../list?pid=0". Returns null when the app is
+        /// in the background or the request throws, so the callers' deserializing throws and they
+        /// report failure rather than an empty reply.
         /// </summary>
         async Task<string> GetJsonByURL(string VRF_URL)
         {
@@ -146,12 +160,12 @@ namespace ZenreNex.Data.SL
             {
                 VRF_URL = VRF_URL + "&pid=" + applicationId.ToString();
             }
-            // No request is made while the app is in the background; the empty result reaches the
-            // callers as if the service had sent nothing.
+            // No request is made while the app is in the background; the null result reaches the
+            // callers as a failure.
             if (VRFConstants.DoesAppInBackground)
             {
                 Logger.LogMsg(LogType.Error, "App is in Background Could not make a api call. URL: " + VRF_URL, GAEventCategory.Debug);
-                return data;
+                return null;
             }
 
             using (var httpClient = new HttpClient())
@@ -171,6 +185,7 @@ namespace ZenreNex.Data.SL
                 }
                 catch (Exception e)
                 {
+                    data = null;
                     Logger.LogMsg(LogType.Error, "GetJsonByURL " + e.Message, string.Empty);
                 }
                 finally
@@ -204,7 +219,8 @@ namespace ZenreNex.Data.SL
         /// <summary>
         /// Shared pattern for the fetch methods below. A list with zero items, or a reply that
         /// deserializes to null, counts as success, so nothing is saved and true is returned. A
-        /// null list inside a non-null reply throws on Count, is logged, and returns false.
+        /// failed request (null) or a null list inside a non-null reply throws, is logged, and
+        /// returns false.
         /// </summary>
         public async Task<bool> GetAnnouncement()
         {
