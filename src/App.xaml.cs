@@ -62,7 +62,7 @@ namespace ZenreNex
         bool isLastSync;
         /// <summary>
         /// Per application id, the token that ends the running load's wait before its next
-        /// attempt; null while no load runs for that id.
+        /// attempt; null while no load for that id is in its attempts.
         /// </summary>
         List<CancellationTokenSource> loadRetryWaits = new List<CancellationTokenSource>() { null, null };
         public App()
@@ -185,6 +185,7 @@ namespace ZenreNex
             // passed to the caller.
             Task.Factory.StartNew(async () =>
             {
+                bool isLoading = true;
                 try
                 {
                     int i = 0;
@@ -374,6 +375,13 @@ namespace ZenreNex
                         break;
                     }
 
+                    // The load is over, so a later call starts a new one.
+                    lock (loadRetryWaits)
+                    {
+                        loadRetryWaits[applicationId] = null;
+                        isLoading = false;
+                    }
+
                     // The count check runs only if the network is up at this point, whether or not
                     // the attempts above completed. It waits 60 seconds after a first load and 30
                     // seconds after an incremental sync.
@@ -406,7 +414,10 @@ namespace ZenreNex
                 {
                     lock (loadRetryWaits)
                     {
-                        loadRetryWaits[applicationId] = null;
+                        if (isLoading)
+                        {
+                            loadRetryWaits[applicationId] = null;
+                        }
                     }
                 }
             });

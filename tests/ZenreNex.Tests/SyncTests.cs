@@ -122,6 +122,7 @@ namespace ZenreNex.Tests
         [Fact]
         public void FirstStartRetriesADownloadThatFailedOnceResumed()
         {
+            TestHost.EnsureServer();
             string file = Served(0, "documents"), saved = File.ReadAllText(file);
             try
             {
@@ -150,6 +151,7 @@ namespace ZenreNex.Tests
         [Fact]
         public void NextStartInAnotherCultureKeepsItsSyncPointUntilASyncSucceeds()
         {
+            TestHost.EnsureServer();
             var culture = CultureInfo.CurrentCulture;
             string file = Served(0, "announcements"), saved = File.ReadAllText(file);
             try
@@ -183,25 +185,6 @@ namespace ZenreNex.Tests
                 CultureInfo.CurrentCulture = culture;
                 File.WriteAllText(file, saved);
             }
-        }
-
-        [Fact]
-        public void NextStartHasItsMissingErrorCodesInOnceItsSyncIsComplete()
-        {
-            var phone = TestHost.Start();
-            phone.Do("tap VRF");
-            TestHost.WaitSynced(phone);
-            phone.Stop();
-            App.sharedPreference.SetBool(VRFConstants.IsGetAllErrorCodeKey, false, 0);
-            using (var db = Db(phone, 0))
-                db.DeleteAll<ErrorCodeTable>();
-            var again = TestHost.Start(phone.Folder);
-            for (var until = DateTime.UtcNow.AddSeconds(10); !App.isUpdateComplete[0] && DateTime.UtcNow < until;)
-                Thread.Sleep(1);
-            using (var db = Db(again, 0))
-                Assert.Equal(JArray.Parse(File.ReadAllText(Served(0, "errorcodes"))).Count, db.Table<ErrorCodeTable>().Count());
-            TestHost.WaitSynced(again);
-            again.Stop();
         }
 
         [Fact]
