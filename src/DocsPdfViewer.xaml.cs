@@ -66,9 +66,10 @@ namespace ZenreNex
                 FileDownloaded += () =>
                 {
                     string updatedPdfPath = Helper.Instance.GetFullTempPdfFilePath(file_Name);
-                    // OpenPdf is a public event that nothing in this class subscribes to, so it
-                    // throws here unless another class has attached a handler first.
-                    OpenPdf(updatedPdfPath);
+                    // The viewer keeps the file, as the cached paths above set it; OpenPdf loads it
+                    // into a renderer that has already attached its handler.
+                    pdfViewer.Uri = updatedPdfPath;
+                    OpenPdf?.Invoke(updatedPdfPath);
 
                     hideProgress();
                     pdfSharRow.IsVisible = true;

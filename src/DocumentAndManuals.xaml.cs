@@ -34,7 +34,7 @@ namespace ZenreNex
 
         List<DocsListViewModel> all_docs_list;
 
-        List<DocsListViewModel> cat_docs_list;
+        List<DocsListViewModel> cat_docs_list = new List<DocsListViewModel>();
 
         string lastVisitedDocCategory;
 
@@ -736,14 +736,9 @@ namespace ZenreNex
                         await DisplayAlert("Error", "Unable to delete the pdf", "Ok");
                         return;
                     }
-                    ObservableCollection<DocsListViewModel> docsList = (ObservableCollection<DocsListViewModel>)docs_each_listview.ItemsSource;
-                    // This picks the first listed document whose title contains the deleted
-                    // document's title, ignoring case. It is removed both from the list on screen
-                    // and from all_docs_list, so a cleared search does not bring it back. First
-                    // throws if nothing matches, and the empty catch below absorbs that.
-                    DocsListViewModel returnFirstDoc = docsList.First(n => n.Document.DocumentTitle.ToLower().Contains(currentDoc.Document.DocumentTitle.ToLower()));
-                    docsList.Remove(returnFirstDoc);
-                    all_docs_list.Remove(returnFirstDoc);
+                    // The pressed row stays listed and offers Save again, as a deletion made in My
+                    // Library shows.
+                    currentDoc.Button2 = VRFConstants.SaveButton;
                     Logger.LogMsg(LogType.Debug, "File Delete" + result.ToString() + ": " + pdfFileName, GAEventCategory.Debug);
                     return;
                 }
@@ -752,8 +747,9 @@ namespace ZenreNex
                     await Navigation.PushModalAsync(new MyLibraryPage());
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Logger.LogMsg(LogType.Error, ex.Message, string.Empty);
             }
         }
 

@@ -105,7 +105,7 @@ namespace ZenreNex
 
     public partial class MyLibraryPage : ContentPage
     {
-        List<MyLibraryViewModel> my_lib_list;
+        List<MyLibraryViewModel> my_lib_list = new List<MyLibraryViewModel>();
         List<MyLibraryViewModel> old_my_lib_list;
         ObservableCollection<SearchHistory> searchHistories = new ObservableCollection<SearchHistory>();
         event FileDownloadedCompletely PdfDownloaded;
@@ -194,7 +194,7 @@ namespace ZenreNex
                 // MyLibraryViewModel does not override Equals, so Contains compares references.
                 // Only the instances held in my_lib_list count as present, and restored items are
                 // appended after the ones still shown.
-                if (source_docs_observer.Count != my_lib_list.Count)
+                if (source_docs_observer != null && source_docs_observer.Count != my_lib_list.Count)
                 {
                     foreach (var org in my_lib_list)
                     {
@@ -217,7 +217,7 @@ namespace ZenreNex
         /// <summary>
         /// Reads the documents on a worker thread after a 700 ms pause, then sets ItemsSource on
         /// the main thread, since Xamarin.Forms views must only be touched there. Until this
-        /// finishes, my_lib_list and ItemsSource are null.
+        /// finishes, my_lib_list is empty and ItemsSource is null.
         /// </summary>
         void buildMyDocs()
         {
@@ -360,7 +360,7 @@ namespace ZenreNex
         void cancelSearchToNormalView()
         {
             var source_docs_observer = (ObservableCollection<MyLibraryViewModel>)docs_each_listview.ItemsSource;
-            if (source_docs_observer.Count != my_lib_list.Count)
+            if (source_docs_observer != null && source_docs_observer.Count != my_lib_list.Count)
             {
                 foreach (var org in my_lib_list)
                 {
@@ -518,7 +518,7 @@ namespace ZenreNex
                     // Shared by the failure handlers, so after this reset at most one error alert
                     // appears.
                     isAlertShowed = false;
-                    PdfDownloaded += () =>
+                    PdfDownloaded = () =>
                     {
                         docslist.isUpdating = false;
                         buttonSender.IsEnabled = true;
@@ -528,7 +528,7 @@ namespace ZenreNex
                         Helper.Instance.updateDownloadDocument(docslist.Document);
                         Logger.LogMsg(LogType.Debug, "File Downloaded", GAEventCategory.Debug);
                     };
-                    PdfNotDownloaded += (string msg) =>
+                    PdfNotDownloaded = (string msg) =>
                     {
                         docslist.isUpdating = false;
                         buttonSender.IsEnabled = true;
@@ -541,13 +541,15 @@ namespace ZenreNex
                         return;
                     };
                     Logger.LogMsg(LogType.Debug, "File Saved: " + docslist.Document.DocumentLink, GAEventCategory.Debug);
-                    // Both page events and the row are handed to the download; the handlers above
-                    // restore the button and busy state when it ends.
+                    // Both page events and the row are handed to the download; the handlers above,
+                    // which replace those of an earlier download, restore this row's button and busy
+                    // state when it ends.
                     DownloadHelper.DownloadPDF(docslist.Document.DocumentLink, fileName, Helper.Instance.getDocumentsPath(), PdfDownloaded, PdfNotDownloaded, null, docslist);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                Logger.LogMsg(LogType.Error, e.Message, String.Empty);
             }
         }
 

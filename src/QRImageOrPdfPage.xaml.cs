@@ -44,12 +44,15 @@ namespace ZenreNex
                 {
                     Helper.Instance.showProgress();
                     // Handlers are attached before the download starts so a quick completion is
-                    // not missed. On success the viewer is opened through the OpenPdf event.
+                    // not missed. On success the viewer is given the file and opened through the
+                    // OpenPdf event.
                     FileDownloaded += () =>
                     {
                         Helper.Instance.hideProgress();
                         var path = Helper.Instance.GetFullTempPdfFilePath(file_Name);
-                        OpenPdf(path);
+                        pdfViewer.Uri = path;
+                        pdfViewer.IsLocalFile = true;
+                        OpenPdf?.Invoke(path);
                         pdf.IsVisible = true;
                     };
                     // A failed download closes the page instead of leaving an empty viewer.
@@ -77,7 +80,9 @@ namespace ZenreNex
                     {
                         Helper.Instance.hideProgress();
                         var path = Helper.Instance.GetFullTempImageFilePath(file_Name);
-                        openImage(path);
+                        pdfViewer.Uri = path;
+                        pdfViewer.IsLocalFile = true;
+                        openImage?.Invoke(path);
                         pdf.IsVisible = true;
                     };
                     FileNotDownloaded += (string msg) =>

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Text.RegularExpressions;
 using Xunit;
+using ZenreNex.Data;
 using static ZenreNex.Tests.TechnicalPublicationsTests;
 
 namespace ZenreNex.Tests
@@ -86,6 +87,48 @@ namespace ZenreNex.Tests
             phone.Do("tap download.png");
             screen = phone.WaitFor("WM-1 manual supplement");
             Assert.DoesNotContain("WM-1 manual\n", screen);
+            phone.Stop();
+        }
+
+        [Fact]
+        public void AFailedUpdateStaysOfferedWhenAnotherSucceeds()
+        {
+            var phone = OnInstallationManuals();
+            phone.Do("tap Save");
+            phone.WaitFor("In My Library");
+            string docs = phone.Do("tap Save");
+            for (int i = 0; docs.Contains("button: Save") && i < 100; i++)
+                docs = phone.Do("wait 0.05");
+            var docMgr = new DocumentsAndManualsManager(VRFDataConstants.VRFDatabasePath);
+            foreach (var row in docMgr.GetAllDownloadedDocuments())
+            {
+                row.IsUpdateAvailable = true;
+                docMgr.SaveSingleDownloadedDocument(row);
+            }
+            phone.Do("tap In My Library");
+            // Search opened and cancelled before the library is read.
+            phone.Do("tap search_icon");
+            phone.Do("tap Cancel");
+            string screen = phone.WaitFor("Wall mount");
+            string Button(string title) => Regex.Match(screen.Substring(screen.IndexOf(title)), @"\[(\d+)\] button: (\w+)").Groups[1].Value;
+            string odu = Button("Outdoor"), wallMount = Button("Wall mount");
+
+            string served = Path.Combine(TestHost.DataFolder, "files", "vrf-odu-a-install.pdf");
+            File.Move(served, served + ".gone");
+            try
+            {
+                phone.Do("tap " + odu);
+                Assert.Contains("(alert: Error: Pdf Not downloaded", phone.WaitFor("(alert"));
+                phone.Do("answer OK");
+            }
+            finally
+            {
+                File.Move(served + ".gone", served);
+            }
+            phone.Do("tap " + wallMount);
+            screen = phone.WaitFor("[" + wallMount + "] button: Open");
+            Assert.Contains("[" + wallMount + "] button: Open", screen);
+            Assert.Contains("[" + odu + "] button: Update", screen);
             phone.Stop();
         }
 

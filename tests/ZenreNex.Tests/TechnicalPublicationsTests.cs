@@ -79,6 +79,9 @@ namespace ZenreNex.Tests
             phone.Do("tap Cancel");
 
             phone.Do(Row(phone.Do("wait 0.3"), "Installation Manuals"));
+            // Search opened and cancelled before the category's documents are read.
+            phone.Do("tap search_icon");
+            phone.Do("tap Cancel");
             phone.WaitFor("Wall mount");
             phone.Do("tap search_icon");
             phone.Do("type 1 odu");
