@@ -67,6 +67,12 @@ namespace ZenreNex.Tests
                 announcements[0]["AnnouncementTitle"] = "Price list updated";
                 announcements[2]["IsDeleted"] = true;
                 announcements[0]["UpdatedDate"] = announcements[2]["UpdatedDate"] = stamp;
+                // one added as one is deleted: the served count stays, so a count check left over from an earlier phone reloads nothing
+                var added = (JObject)announcements[1].DeepClone();
+                added["AnnouncementID"] = 104;
+                added["AnnouncementTitle"] = "Training dates announced";
+                added["UpdatedDate"] = stamp;
+                announcements.Add(added);
                 File.WriteAllText(files[0], announcements.ToString());
                 var subCategories = JArray.Parse(saved[1]);
                 subCategories[1]["SubCategoryName"] = "Multi zone systems";
@@ -79,6 +85,7 @@ namespace ZenreNex.Tests
                 again.Do("tap Announcements");
                 string list = again.WaitFor("Price list updated");
                 Assert.Contains("Service bulletin", list);
+                Assert.Contains("Training dates announced", again.WaitFor("Training dates announced"));
                 Assert.DoesNotContain((string)announcements[2]["AnnouncementTitle"], list);
                 Assert.DoesNotContain((string)JArray.Parse(saved[0])[0]["AnnouncementTitle"], list);
                 using (var db = Db(again, 1))

@@ -25,7 +25,7 @@ namespace ZenreNex.Tests
             Assert.Contains("Multi zone", screen);
             phone.Do("tap search_icon");
             phone.Do("type 1 SZ-9");
-            Assert.DoesNotContain("MZ-3", phone.WaitFor("SZ-9 inst"));
+            Assert.DoesNotContain("MZ-3", phone.WaitFor("SZ-9 i"));
             phone.Do("type 1 qqq");
             Assert.Contains("Sorry, no document was found matching to\"qqq\".", phone.WaitFor("Sorry"));
             phone.Do("tap Cancel");
