@@ -1,4 +1,4 @@
-// Completes the generated Resource class (Resource.designer.cs, Resource.2.designer.cs): the fields its parts assign or the code reads.
+// Completes the generated Resource class (Resource.designer.cs, Resource.Styleable.designer.cs): the fields its parts assign or the code reads.
 namespace ZenreNex.Droid
 {
     public partial class Resource
