@@ -21,7 +21,7 @@ namespace ZenreNex.Droid
 
         public void SetString(string key, string value, int appId)
         {
-            if (appId == 1)
+            if (appId == VRFConstants.MSApplicationId)
             {
                 key = key + "MS_" + appId;
              }
@@ -32,7 +32,7 @@ namespace ZenreNex.Droid
 
         public string GetString(string key, int appId)
         {
-            if (appId == 1)
+            if (appId == VRFConstants.MSApplicationId)
             {
                 key = key + "MS_" + appId;
             }
@@ -43,7 +43,7 @@ namespace ZenreNex.Droid
 
         public void SetBool(string key, bool value, int appId)
         {
-            if (appId == 1)
+            if (appId == VRFConstants.MSApplicationId)
             {
                 key = key + "MS_" + appId;
             }
@@ -54,7 +54,7 @@ namespace ZenreNex.Droid
 
         public bool GetBool(string key, int appId)
         {
-            if (appId == 1)
+            if (appId == VRFConstants.MSApplicationId)
             {
                 key = key + "MS_" + appId;
             }
@@ -69,7 +69,7 @@ namespace ZenreNex.Droid
         /// </summary>
         public void SetDateTime(string key, DateTime value, int appId)
         {
-            if (appId == 1)
+            if (appId == VRFConstants.MSApplicationId)
             {
                 key = key + "MS_" + appId;
             }
@@ -80,7 +80,7 @@ namespace ZenreNex.Droid
 
         public DateTime GetDateTime(string key, int appId)
         {
-            if (appId == 1)
+            if (appId == VRFConstants.MSApplicationId)
             {
                 key = key + "MS_" + appId;
             }
@@ -90,7 +90,7 @@ namespace ZenreNex.Droid
 
         public void RemovePersist(string key, int appId)
         {
-            if (appId == 1)
+            if (appId == VRFConstants.MSApplicationId)
             {
                 key = key + "MS_" + appId;
             }
