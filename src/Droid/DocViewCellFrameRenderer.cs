@@ -26,8 +26,8 @@ namespace ZenreNex.Droid
                     //For Corner radiuss
                     var newdrawable = new GradientDrawable();
                     newdrawable.SetColor(frame.BackgroundColor.ToAndroid());
-                    var gg = Resources.DisplayMetrics;
-                    newdrawable.SetCornerRadius (5 * gg.Density);
+                    var metrics = Resources.DisplayMetrics;
+                    newdrawable.SetCornerRadius (5 * metrics.Density);
                     SetBackgroundDrawable (newdrawable);
                 }
 

@@ -20,17 +20,17 @@ namespace ZenreNex.Droid
         {
             // The gradient is centred on the canvas with a radius equal to the canvas width.
             // Repeat tiles the colours beyond that radius.
-            var renderer = new Android.Graphics.RadialGradient(canvas.Width / 2, canvas.Height / 2,
+            var gradient = new Android.Graphics.RadialGradient(canvas.Width / 2, canvas.Height / 2,
                 (float)canvas.Width, CenterColor.ToAndroid(), FillColor.ToAndroid(), Android.Graphics.Shader.TileMode.Repeat);
             var paint = new Android.Graphics.Paint { Dither = true, AntiAlias = true };
             var metrics = Resources.DisplayMetrics;
 
-            paint.SetShader(renderer);
+            paint.SetShader(gradient);
 
-            var ff = new Android.Graphics.RectF(0,0, canvas.Width, canvas.Height);
+            var rect = new Android.Graphics.RectF(0,0, canvas.Width, canvas.Height);
             // The corner radius grows with width and density. A canvas 200 px wide at density 2
             // gives a radius of 4 px.
-            canvas.DrawRoundRect(ff, metrics.Density * canvas.Width / 100, metrics.Density * canvas.Width / 100, paint);
+            canvas.DrawRoundRect(rect, metrics.Density * canvas.Width / 100, metrics.Density * canvas.Width / 100, paint);
             // Children are drawn after the background so that they sit on top of it.
             base.DispatchDraw(canvas);
         }
