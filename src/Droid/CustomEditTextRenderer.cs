@@ -20,7 +20,7 @@ namespace ZenreNex.Droid
 		{
 			base.OnElementChanged(e);
 
-			var entry = (Xamarin.Forms.Entry)Element;
+			var entry = Element;
 			string ttfName = "fonts/font.ttf";
 			var context = Forms.Context as MainActivity;
 
