@@ -674,8 +674,8 @@ namespace ZenreNex
                 {
                     var obj = Miscelleneous.CurrentPage;
                     if(obj.ToString().Contains("AnnouncementPage")){
-                        AnnouncementPage HomePage = obj as AnnouncementPage;
-                        HomePage.GetAnnouncementData();
+                        AnnouncementPage announcementPage = obj as AnnouncementPage;
+                        announcementPage.GetAnnouncementData();
                     }
                        
                 }
@@ -706,8 +706,8 @@ namespace ZenreNex
                 {
                     var obj = Miscelleneous.CurrentPage;
                     if(obj.ToString().Contains("VideosPage")){
-                        VideosPage HomePage = obj as VideosPage;
-                        HomePage.GetVideoData();
+                        VideosPage videoPage = obj as VideosPage;
+                        videoPage.GetVideoData();
                     }  
                 }
             }
@@ -883,8 +883,8 @@ namespace ZenreNex
                 isVRFData = false;
             }
 
-            QRManager docs = new QRManager(databasePath);
-            bool isSuccess = await docs.FetchQRCategories(isVRFData);
+            QRManager qrManager = new QRManager(databasePath);
+            bool isSuccess = await qrManager.FetchQRCategories(isVRFData);
             return isSuccess;
         }
 
@@ -914,8 +914,8 @@ namespace ZenreNex
             bool isTwoColumnSuccess = false;
             bool isImagePdfSuccess = false;
 
-            QRManager docs = new QRManager(databasePath);
-            var categoriesList = docs.GetQRCategories();
+            QRManager qrManager = new QRManager(databasePath);
+            var categoriesList = qrManager.GetQRCategories();
             // The category type strings must match the stored values exactly, case included.
             var oneColumn = categoriesList.Where(a => a.QuickReferenceCategory == "Onestepcolumn");
             if (oneColumn.Count() == 0)
@@ -937,7 +937,7 @@ namespace ZenreNex
                 // The request id is the QuickReferenceCa prefix followed by the category's
                 // QuickReferenceId.
                 var quickreferenceCatId = VRFConstants.QuickReferenceCa + oneStepId.QuickReferenceId.ToString();
-                bool isSuccessOneColumn = await docs.FetchOneColumnSteps(quickreferenceCatId, isVRFData);
+                bool isSuccessOneColumn = await qrManager.FetchOneColumnSteps(quickreferenceCatId, isVRFData);
                 if (isSuccessOneColumn)
                 {
                     isOneColumnSuccess = isSuccessOneColumn;
@@ -946,7 +946,7 @@ namespace ZenreNex
             foreach (QRCategoryTable twoStepId in twoStep)
             {
                 var quickreferenceCatId = VRFConstants.QuickReferenceCa + twoStepId.QuickReferenceId.ToString();
-                bool isSuccessTwoColumn = await docs.FetchTwoColumnSteps(quickreferenceCatId, isVRFData);
+                bool isSuccessTwoColumn = await qrManager.FetchTwoColumnSteps(quickreferenceCatId, isVRFData);
                 if (isSuccessTwoColumn)
                 {
                     isTwoColumnSuccess = isSuccessTwoColumn;
@@ -955,7 +955,7 @@ namespace ZenreNex
             foreach (QRCategoryTable imageOrPdfId in imageOrPdf)
             {
                 var quickreferenceCatId = VRFConstants.QuickReferenceCa + imageOrPdfId.QuickReferenceId.ToString();
-                bool isSuccessImgOrPdf = await docs.FetchImageOrPdf(quickreferenceCatId, isVRFData);
+                bool isSuccessImgOrPdf = await qrManager.FetchImageOrPdf(quickreferenceCatId, isVRFData);
                 if (isSuccessImgOrPdf)
                 {
                     isImagePdfSuccess = isSuccessImgOrPdf;

@@ -103,11 +103,11 @@ namespace ZenreNex
             lock (_object)
             {
                 SQLiteConnection connection = new SQLiteConnection(DatabasePath);
-                int rowsAdded = 0;
+                int rowsDeleted = 0;
                 try
                 {
                     connection.BeginTransaction();
-                    rowsAdded = connection.DeleteAll<TrimChargeTable>();
+                    rowsDeleted = connection.DeleteAll<TrimChargeTable>();
                     connection.Commit();
                 }
                 catch (Exception ex)
@@ -119,7 +119,7 @@ namespace ZenreNex
                 {
                     connection.Close();
                 }
-                return rowsAdded;
+                return rowsDeleted;
             }
         }
         /// <summary>

@@ -907,10 +907,10 @@ namespace ZenreNex.Data.SL
         public bool SaveTrimChargeData(List<TrimChargeTable> trimChargeData)
         {
             bool _isSavedTrimCharge = false;
-            TrimChargeManager homeMenuManager = new TrimChargeManager(databasePath);
+            TrimChargeManager trimChargeManager = new TrimChargeManager(databasePath);
             try
             {
-                var result = homeMenuManager.SaveTrimChargeData(trimChargeData);
+                var result = trimChargeManager.SaveTrimChargeData(trimChargeData);
                 if (result == trimChargeData.Count)
                 {
                     _isSavedTrimCharge = true;
@@ -922,7 +922,7 @@ namespace ZenreNex.Data.SL
             }
             finally
             {
-                homeMenuManager = null;
+                trimChargeManager = null;
             }
             return _isSavedTrimCharge;
         }
