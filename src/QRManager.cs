@@ -59,27 +59,27 @@ namespace ZenreNex
 
 
                 // The first mock one-column set goes into the one-column table after clearing it.
-                List<QROneColumnStepsLocal> One_Data = _mockData.GetMockOneColumnSteps().OneStepColumn;
+                List<QROneColumnStepsLocal> mockOneColumnSteps = _mockData.GetMockOneColumnSteps().OneStepColumn;
                 DeleteAllQROneColumn();
                 Logger.LogMsg(LogType.Debug, "Deleted Old Mock QROneColumn From SQL lite", GAEventCategory.Debug);
 
-                SaveToDB(DataHelper.Instance.OneStepConvertLocalToTable(One_Data));
+                SaveToDB(DataHelper.Instance.OneStepConvertLocalToTable(mockOneColumnSteps));
                 Logger.LogMsg(LogType.Debug, "Saved New Mock QROneColumn to SQL lite", GAEventCategory.Debug);
 
                 // Only the one-column table is cleared here, despite the log text; the second mock
                 // one-column set is appended to it.
-                List<QROneColumnStepsLocal> Two_Data = _mockData.GetMockOneColumnStepsTwo().OneStepColumn;
+                List<QROneColumnStepsLocal> mockOneColumnStepsTwo = _mockData.GetMockOneColumnStepsTwo().OneStepColumn;
                 DeleteAllQRTwoColumn();
                 Logger.LogMsg(LogType.Debug, "Deleted Old Mock QRTwoColumn From SQL lite", GAEventCategory.Debug);
 
-                SaveToDB(DataHelper.Instance.OneStepConvertLocalToTable(Two_Data));
+                SaveToDB(DataHelper.Instance.OneStepConvertLocalToTable(mockOneColumnStepsTwo));
                 Logger.LogMsg(LogType.Debug, "Saved New Mock QRTwoColumnOne to SQL lite", GAEventCategory.Debug);
 
 
                 // The two-column table is never cleared on this path, so each mock load adds
                 // another copy of these rows.
-                List<QRTwoColumnStepsLocal> Three_Data = _mockData.GetMockTwoColumnSteps().TwoStepColumn;
-                SaveToDB(DataHelper.Instance.TwoStepConvertLocalToTable(Three_Data));
+                List<QRTwoColumnStepsLocal> mockTwoColumnSteps = _mockData.GetMockTwoColumnSteps().TwoStepColumn;
+                SaveToDB(DataHelper.Instance.TwoStepConvertLocalToTable(mockTwoColumnSteps));
                 Logger.LogMsg(LogType.Debug, "Saved New Mock QRTwoColumnTwo to SQL lite", GAEventCategory.Debug);
             }
             else
@@ -191,18 +191,18 @@ namespace ZenreNex
 
             Data.MockData _mockData = new Data.MockData();
 
-            List<QROneColumnStepsLocal> One_Data = _mockData.GetMockOneColumnSteps().OneStepColumn;
-            List<QROneColumnStepsLocal> One_Data_1 = _mockData.GetMockOneColumnStepsTwo().OneStepColumn;
-            List<QRTwoColumnStepsLocal> Two_Data = _mockData.GetMockTwoColumnSteps().TwoStepColumn;
+            List<QROneColumnStepsLocal> mockOneColumnSteps = _mockData.GetMockOneColumnSteps().OneStepColumn;
+            List<QROneColumnStepsLocal> mockOneColumnStepsTwo = _mockData.GetMockOneColumnStepsTwo().OneStepColumn;
+            List<QRTwoColumnStepsLocal> mockTwoColumnSteps = _mockData.GetMockTwoColumnSteps().TwoStepColumn;
 
             _documents.categories = new List<QRCategoryTable>();
             _documents.categories.AddRange(_mockData.GetMockQRCategories().QuickReferenceList);
             _imageOrPdfTable.AddRange(_mockData.GetMockQRImageOrPdf().ImageOrPdf);
             // Round-tripping through the table conversion gives the steps the same form they would
             // have after being read back from storage.
-            _oneColumnSteps.AddRange(DataHelper.Instance.OneStepConvertTableToLocal(new List<QROneColumnStepTable>(DataHelper.Instance.OneStepConvertLocalToTable(One_Data))));
-            _oneColumnSteps.AddRange(DataHelper.Instance.OneStepConvertTableToLocal(new List<QROneColumnStepTable>(DataHelper.Instance.OneStepConvertLocalToTable(One_Data_1))));
-            _twoColumnSteps.AddRange(DataHelper.Instance.TwoStepConvertTableToLocal(new List<QRTwoColumnStepTable>(DataHelper.Instance.TwoStepConvertLocalToTable(Two_Data))));
+            _oneColumnSteps.AddRange(DataHelper.Instance.OneStepConvertTableToLocal(new List<QROneColumnStepTable>(DataHelper.Instance.OneStepConvertLocalToTable(mockOneColumnSteps))));
+            _oneColumnSteps.AddRange(DataHelper.Instance.OneStepConvertTableToLocal(new List<QROneColumnStepTable>(DataHelper.Instance.OneStepConvertLocalToTable(mockOneColumnStepsTwo))));
+            _twoColumnSteps.AddRange(DataHelper.Instance.TwoStepConvertTableToLocal(new List<QRTwoColumnStepTable>(DataHelper.Instance.TwoStepConvertLocalToTable(mockTwoColumnSteps))));
 
             _documents.ImageOrPdfsLists = _imageOrPdfTable;
             _documents.OneColumnStepsLists = _oneColumnSteps;

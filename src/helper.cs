@@ -83,13 +83,13 @@ namespace ZenreNex
             try
             {
                 DocumentFileManager _docMgr = new DocumentFileManager();
-                List<string> _gmts = _docMgr.GetAllPdfsCountAndSize();
+                List<string> _sizeAndCount = _docMgr.GetAllPdfsCountAndSize();
                 // Index 0 is parsed as a byte total and index 1 as a file count. Whole MB are
                 // floored, so 52,428,799 bytes gives 49. A parse error or a short list is caught
                 // below, and the method then reports false.
-                int mb = (int)(((long.Parse(_gmts[0]))) / 1048576);
+                int mb = (int)(((long.Parse(_sizeAndCount[0]))) / 1048576);
 
-                if (mb >= VRFConstants.MaxPDFsSizeCount || int.Parse(_gmts[1]) >= VRFConstants.MaxPDFsCount)
+                if (mb >= VRFConstants.MaxPDFsSizeCount || int.Parse(_sizeAndCount[1]) >= VRFConstants.MaxPDFsCount)
                 {
                     _result = true;
                 }
