@@ -1132,12 +1132,12 @@ namespace ZenreNex
             {
                 App.isVRFApplication = Helper.Instance.isVRF();
                 homePage = new HomePage();
-                MainPage = new NavigationPage(homePage) { BarTextColor = (Color)ColorCodes.StatusBarFontColor };
+                MainPage = new NavigationPage(homePage) { BarTextColor = ColorCodes.StatusBarFontColor };
             }
             else
             {
                 LandingPage landingPage = new LandingPage();
-                MainPage = new NavigationPage(landingPage) { BarTextColor = (Color)ColorCodes.StatusBarFontColor };
+                MainPage = new NavigationPage(landingPage) { BarTextColor = ColorCodes.StatusBarFontColor };
             }
 
             AppDomain.CurrentDomain.UnhandledException += CurrentDomainOnUnhandledException;

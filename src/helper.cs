@@ -284,9 +284,8 @@ namespace ZenreNex
             // The progress bar is 16 narrower than the button, so 89, or 77 on a width of 320.
             int _pbWidth = _buttonWidth - 16;
             string path2 = getDocumentsPath() + "/";
-            var item = _items;
 
-            foreach (DownloadedDocumentsTable docitem in item)
+            foreach (DownloadedDocumentsTable docitem in _items)
             {
 
                 string doc = path2 + getFileName(docitem.DocumentLink);

@@ -229,8 +229,7 @@ namespace ZenreNex.Data.SL
             try
             {
                 var json = await GetJsonByURL(VRFConstants.AnnouncementDetailsUrl);
-                var data = json;
-                var announcementList = JsonConvert.DeserializeObject<AnnouncementLists>(data);
+                var announcementList = JsonConvert.DeserializeObject<AnnouncementLists>(json);
 
                 if (announcementList != null && announcementList.AnnouncementList.Count > 0)
                 {
@@ -291,8 +290,7 @@ namespace ZenreNex.Data.SL
             try
             {
                 var json = await GetJsonByURL(VRFConstants.ErrorCodeCategoryDetailsUrl);
-                var data = json;
-                var category = JsonConvert.DeserializeObject<ErrorCodeCategoryListss>(data);
+                var category = JsonConvert.DeserializeObject<ErrorCodeCategoryListss>(json);
 
                 if (category != null && category.ErrorCodeCategoryLists.Count > 0)
                 {
@@ -382,8 +380,7 @@ namespace ZenreNex.Data.SL
                 // The category id is appended straight to the URL, so ErrorCodeDetailsByIdUrl must
                 // end where the id is expected.
                 var json = await GetJsonByURL(VRFConstants.ErrorCodeDetailsByIdUrl + categoryId.ToString());
-                var data = json;
-                var errorCodeList = JsonConvert.DeserializeObject<ErrorCodeListss>(data);
+                var errorCodeList = JsonConvert.DeserializeObject<ErrorCodeListss>(json);
 
                 if (errorCodeList != null && errorCodeList.ErrorCodeLists.Count > 0)
                 {
@@ -439,8 +436,7 @@ namespace ZenreNex.Data.SL
             try
             {
                 var json = await GetJsonByURL(VRFConstants.VideoDetailsUrl);
-                var data = json;
-                var videoList = JsonConvert.DeserializeObject<VideoLists>(data);
+                var videoList = JsonConvert.DeserializeObject<VideoLists>(json);
 
                 if (videoList != null && videoList.VideoList.Count > 0)
                 {
@@ -524,8 +520,7 @@ namespace ZenreNex.Data.SL
             try
             {
                 var json = await GetJsonByURL(VRFConstants.GetAllDocumentsUrl);
-                var data = json;
-                var docList = JsonConvert.DeserializeObject<AllDocumentLists>(data);
+                var docList = JsonConvert.DeserializeObject<AllDocumentLists>(json);
                 if (docList != null && docList.AllDocumentList.Count > 0)
                 {
                     docData = docList.AllDocumentList;
@@ -582,8 +577,7 @@ namespace ZenreNex.Data.SL
             try
             {
                 var json = await GetJsonByURL(VRFConstants.GetAllDocumentsCategoryUrl);
-                var data = json;
-                var docCatgeoryList = JsonConvert.DeserializeObject<DocumentCategoryListss>(data);
+                var docCatgeoryList = JsonConvert.DeserializeObject<DocumentCategoryListss>(json);
 
                 if (docCatgeoryList != null && docCatgeoryList.DocumentCategoryLists.Count > 0)
                 {
@@ -641,8 +635,7 @@ namespace ZenreNex.Data.SL
             try
             {
                 var json = await GetJsonByURL(VRFConstants.GetAllDocumentsSubCategoryUrl);
-                var data = json;
-                var docSubCatgeoryList = JsonConvert.DeserializeObject<DocumentSubCategoryListss>(data);
+                var docSubCatgeoryList = JsonConvert.DeserializeObject<DocumentSubCategoryListss>(json);
                 if (docSubCatgeoryList != null && docSubCatgeoryList.DocumentSubCategoryLists.Count > 0)
                 {
                     docSubCatgeoryData = docSubCatgeoryList.DocumentSubCategoryLists;
@@ -703,8 +696,7 @@ namespace ZenreNex.Data.SL
             try
             {
                 var json = await GetJsonByURL(VRFConstants.DataCountURL);
-                var data = json;
-                dataCount = JsonConvert.DeserializeObject<DataCount>(data);
+                dataCount = JsonConvert.DeserializeObject<DataCount>(json);
 
                 return dataCount;
             }
@@ -728,10 +720,9 @@ namespace ZenreNex.Data.SL
             {
                 string lastSyncURL = VRFConstants.LastTimeSyncUrl + lastSyncDate;
                 var json = await GetJsonByURL(lastSyncURL);
-                var data = json;
-                Logger.LogMsg(LogType.Debug, "Last Sync URL " + lastSyncURL + " returned Data :  " + data, GAEventCategory.Debug);
-                Console.WriteLine("Last Sync URL " + lastSyncURL + " returned Data :  " + data);
-                var lastTimeSyncList = JsonConvert.DeserializeObject<LastTimeSyncLists>(data);
+                Logger.LogMsg(LogType.Debug, "Last Sync URL " + lastSyncURL + " returned Data :  " + json, GAEventCategory.Debug);
+                Console.WriteLine("Last Sync URL " + lastSyncURL + " returned Data :  " + json);
+                var lastTimeSyncList = JsonConvert.DeserializeObject<LastTimeSyncLists>(json);
 
                 if (lastTimeSyncList != null)
                 {
