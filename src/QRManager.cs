@@ -66,8 +66,8 @@ namespace ZenreNex
                 SaveToDB(DataHelper.Instance.OneStepConvertLocalToTable(mockOneColumnSteps));
                 Logger.LogMsg(LogType.Debug, "Saved New Mock QROneColumn to SQL lite", GAEventCategory.Debug);
 
-                // Only the one-column table is cleared here, despite the log text; the second mock
-                // one-column set is appended to it.
+                // The two-column table is cleared here; the second mock one-column set is appended
+                // to the one-column table.
                 List<QROneColumnStepsLocal> mockOneColumnStepsTwo = _mockData.GetMockOneColumnStepsTwo().OneStepColumn;
                 DeleteAllQRTwoColumn();
                 Logger.LogMsg(LogType.Debug, "Deleted Old Mock QRTwoColumn From SQL lite", GAEventCategory.Debug);
@@ -76,8 +76,7 @@ namespace ZenreNex
                 Logger.LogMsg(LogType.Debug, "Saved New Mock QRTwoColumnOne to SQL lite", GAEventCategory.Debug);
 
 
-                // The two-column table is never cleared on this path, so each mock load adds
-                // another copy of these rows.
+                // The two-column table was cleared above, so these rows replace its old ones.
                 List<QRTwoColumnStepsLocal> mockTwoColumnSteps = _mockData.GetMockTwoColumnSteps().TwoStepColumn;
                 SaveToDB(DataHelper.Instance.TwoStepConvertLocalToTable(mockTwoColumnSteps));
                 Logger.LogMsg(LogType.Debug, "Saved New Mock QRTwoColumnTwo to SQL lite", GAEventCategory.Debug);
