@@ -83,13 +83,13 @@ namespace ZenreNex
             try
             {
                 DocumentFileManager _docMgr = new DocumentFileManager();
-                List<string> _gmts = _docMgr.GetAllPdfsCountAndSize();
+                List<string> _sizeAndCount = _docMgr.GetAllPdfsCountAndSize();
                 // Index 0 is parsed as a byte total and index 1 as a file count. Whole MB are
                 // floored, so 52,428,799 bytes gives 49. A parse error or a short list is caught
                 // below, and the method then reports false.
-                int mb = (int)(((long.Parse(_gmts[0]))) / 1048576);
+                int mb = (int)(((long.Parse(_sizeAndCount[0]))) / 1048576);
 
-                if (mb >= VRFConstants.MaxPDFsSizeCount || int.Parse(_gmts[1]) >= VRFConstants.MaxPDFsCount)
+                if (mb >= VRFConstants.MaxPDFsSizeCount || int.Parse(_sizeAndCount[1]) >= VRFConstants.MaxPDFsCount)
                 {
                     _result = true;
                 }
@@ -284,9 +284,8 @@ namespace ZenreNex
             // The progress bar is 16 narrower than the button, so 89, or 77 on a width of 320.
             int _pbWidth = _buttonWidth - 16;
             string path2 = getDocumentsPath() + "/";
-            var item = _items;
 
-            foreach (DownloadedDocumentsTable docitem in item)
+            foreach (DownloadedDocumentsTable docitem in _items)
             {
 
                 string doc = path2 + getFileName(docitem.DocumentLink);
