@@ -167,11 +167,11 @@ namespace ZenreNex
                                 // isUpdateComplete is indexed 0 for the VRF application and 1
                                 // otherwise. The data is reloaded only when that slot reports the
                                 // update as not complete.
-                                var isVRF = App.isVRFApplication ? 0 : 1;
-                                if (!App.isUpdateComplete[isVRF])
+                                var applicationId = App.isVRFApplication ? 0 : 1;
+                                if (!App.isUpdateComplete[applicationId])
                                 {
                                     App app = (App)Application.Current;
-                                    app.LoadAllData(isVRF);
+                                    app.LoadAllData(applicationId);
                                 }
                             }
                             Console.WriteLine("Clicked Submit");
@@ -620,11 +620,11 @@ namespace ZenreNex
                     {
                         DisplayAlert("Invalid Error Code", "This error code does not exist for the equipment you selected.\nPlease try again.", "Ok");
 
-                        var isVRF = App.isVRFApplication ? 0 : 1;
-                        if (!App.isUpdateComplete[isVRF])
+                        var applicationId = App.isVRFApplication ? 0 : 1;
+                        if (!App.isUpdateComplete[applicationId])
                         {
                             App app = new App();
-                            app.LoadAllData(isVRF);
+                            app.LoadAllData(applicationId);
                         }
                     }
                     Console.WriteLine("Clicked Submit");
