@@ -184,7 +184,7 @@ namespace ZenreNex
 
                     /// gets the top view from the specifed parent
                     StackLayout topView = (StackLayout)selectedParent.Children.FirstOrDefault(arg => arg.ClassId == contentList[0]);
-                    StackLayout ModelEntry = (StackLayout)selectedParent.Parent as StackLayout;
+                    StackLayout ModelEntry = (StackLayout)selectedParent.Parent;
                     List<double> topPoints = new List<double>();
                     // When the grandparent is tagged "vmdbstack" the slide target is that whole
                     // stack's position instead of the first row.
@@ -248,7 +248,7 @@ namespace ZenreNex
                     SelectedValue = string.Empty;
 
                     StackLayout topView = (StackLayout)selectedParent.Children.FirstOrDefault(arg => arg.ClassId == contentList[0]);
-                    StackLayout ModelEntry = (StackLayout)selectedParent.Parent as StackLayout;
+                    StackLayout ModelEntry = (StackLayout)selectedParent.Parent;
                     // Outside "vmdbstack" listeners hear about the deselection before the rows
                     // reappear; inside it they hear after, on the UI thread.
                     if (ModelEntry.ClassId != "vmdbstack")

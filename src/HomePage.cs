@@ -793,7 +793,7 @@ namespace ZenreNex
             new System.Threading.Thread(new System.Threading.ThreadStart(() =>
             {
                 HomeMenuManager homeMenuManager = new HomeMenuManager(databasePath);
-                homeMenuManager.UpdateHomeMenu(Convert.ToInt32(MenuId));
+                homeMenuManager.UpdateHomeMenu(MenuId);
             })).Start();
 
             switch (MenuId)
@@ -1064,8 +1064,8 @@ namespace ZenreNex
                 VisualElement parent = (VisualElement)view.Parent;
                 while (parent != null)
                 {
-                    offsetX += (double)parent.X;
-                    offsetY += (double)parent.Y;
+                    offsetX += parent.X;
+                    offsetY += parent.Y;
                     // Stops before adding the App itself. The App is not a VisualElement and has
                     // no layout position.
                     if (parent.Parent.GetType() == typeof(App))
