@@ -167,7 +167,7 @@ namespace ZenreNex
                                 // isUpdateComplete is indexed 0 for the VRF application and 1
                                 // otherwise. The data is reloaded only when that slot reports the
                                 // update as not complete.
-                                var applicationId = App.isVRFApplication ? 0 : 1;
+                                var applicationId = App.isVRFApplication ? VRFConstants.VRFApplicationId : VRFConstants.MSApplicationId;
                                 if (!App.isUpdateComplete[applicationId])
                                 {
                                     App app = (App)Application.Current;
@@ -620,7 +620,7 @@ namespace ZenreNex
                     {
                         DisplayAlert("Invalid Error Code", "This error code does not exist for the equipment you selected.\nPlease try again.", "Ok");
 
-                        var applicationId = App.isVRFApplication ? 0 : 1;
+                        var applicationId = App.isVRFApplication ? VRFConstants.VRFApplicationId : VRFConstants.MSApplicationId;
                         if (!App.isUpdateComplete[applicationId])
                         {
                             App app = new App();
