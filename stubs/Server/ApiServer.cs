@@ -1,4 +1,4 @@
-// Stand-in for the app's web API (SERVER.md): answers the app's GET calls from the data folder, read anew on each request.
+// Stand-in for the app's web API: answers the app's GET calls from the data folder, read anew on each request.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
