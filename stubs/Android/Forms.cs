@@ -19,7 +19,6 @@ namespace Xamarin.Forms
     public static class Forms
     {
         public static Context Context { get; private set; }
-        public static bool IsInitialized { get; private set; }
 
         /// <summary>The calling thread becomes the UI thread (see Android.OS.UiQueue).</summary>
         public static void Init(Context activity, Bundle bundle)
@@ -31,7 +30,6 @@ namespace Xamarin.Forms
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(new SystemResources());
             Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
-            IsInitialized = true;
         }
 
         class PhoneInfo : DeviceInfo

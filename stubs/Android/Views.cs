@@ -27,12 +27,11 @@ namespace Android.Views
         public int Id { get; set; }
         public ViewStates Visibility { get; set; }
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
-        public Drawable Background { get; set; }
         public IBinder WindowToken => null;
         public event EventHandler Click;
         public void SetBackgroundColor(Color color) { }
         public void SetBackgroundResource(int resid) { }
-        public void SetBackgroundDrawable(Drawable d) => Background = d;
+        public void SetBackgroundDrawable(Drawable d) { }
         public void SetPadding(int left, int top, int right, int bottom) { }
         public void SetWillNotDraw(bool willNotDraw) { }
         public void Invalidate() { }

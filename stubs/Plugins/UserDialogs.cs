@@ -10,9 +10,8 @@ namespace Acr.UserDialogs
 
         public bool IsLoading { get; private set; }
         public string LoadingTitle { get; private set; }
-        public MaskType LoadingMask { get; private set; }
 
-        public void ShowLoading(string title, MaskType maskType) { LoadingTitle = title; LoadingMask = maskType; IsLoading = true; }
+        public void ShowLoading(string title, MaskType maskType) { LoadingTitle = title; IsLoading = true; }
         public void HideLoading() => IsLoading = false;
     }
 }
