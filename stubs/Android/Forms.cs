@@ -58,13 +58,13 @@ namespace Xamarin.Forms
         /// <summary>The app's files folder, for the image cache.</summary>
         class AppStore : IIsolatedStorageFile
         {
-            static string P(string path) => Path.Combine(global::Android.App.Application.Context.Folder, "files", path);
-            public Task CreateDirectoryAsync(string path) { Directory.CreateDirectory(P(path)); return Task.CompletedTask; }
-            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(P(path)));
-            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(P(path)));
-            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(P(path))));
+            static string FullPath(string path) => Path.Combine(global::Android.App.Application.Context.Folder, "files", path);
+            public Task CreateDirectoryAsync(string path) { Directory.CreateDirectory(FullPath(path)); return Task.CompletedTask; }
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(FullPath(path)));
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(FullPath(path)));
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(FullPath(path))));
             public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => OpenFileAsync(path, mode, access, FileShare.Read);
-            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(P(path), mode, access, share));
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(FullPath(path), mode, access, share));
         }
 
         class PlatformServices : IPlatformServices
