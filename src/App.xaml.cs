@@ -630,7 +630,7 @@ namespace ZenreNex
                     return;
                 }
 
-                var id = Helper.Instance.isVRF() ? 0 : 1;
+                var id = Helper.Instance.isVRF() ? VRFConstants.VRFApplicationId : VRFConstants.MSApplicationId;
                 if (applicationId != id)
                 {
                     return;
@@ -663,7 +663,7 @@ namespace ZenreNex
                     return;
                 }
 
-                var id = Helper.Instance.isVRF() ? 0 : 1;
+                var id = Helper.Instance.isVRF() ? VRFConstants.VRFApplicationId : VRFConstants.MSApplicationId;
                 if (applicationId != id)
                 {
                     return;
@@ -695,7 +695,7 @@ namespace ZenreNex
                     return;
                 }
 
-                var id = Helper.Instance.isVRF() ? 0 : 1;
+                var id = Helper.Instance.isVRF() ? VRFConstants.VRFApplicationId : VRFConstants.MSApplicationId;
                 if (applicationId != id)
                 {
                     return;
@@ -731,7 +731,7 @@ namespace ZenreNex
                     return;
                 }
 
-                var id = Helper.Instance.isVRF() ? 0 : 1;
+                var id = Helper.Instance.isVRF() ? VRFConstants.VRFApplicationId : VRFConstants.MSApplicationId;
                 if (applicationId != id)
                 {
                     return;

@@ -22,7 +22,7 @@ namespace ZenreNex
             get
             {
                 // Scopes the shared-preference keys: 0 for the VRF application, 1 otherwise.
-                return App.isVRFApplication ? 0 : 1;
+                return App.isVRFApplication ? VRFConstants.VRFApplicationId : VRFConstants.MSApplicationId;
             }
         }
 

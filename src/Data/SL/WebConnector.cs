@@ -20,7 +20,7 @@ namespace ZenreNex.Data.SL
         /// </summary>
         public static async Task<string> RetriveJson(string url, bool isVRF)
         {
-            int pid = isVRF ? 0 : 1;
+            int pid = isVRF ? VRFConstants.VRFApplicationId : VRFConstants.MSApplicationId;
             url = url + "?pid=" + pid;
 
             // No request is made while the app is in the background; the caller gets an empty
