@@ -33,6 +33,8 @@ namespace ZenreNex.Server
         HttpListener listener;
         string data;
         public int Port { get; private set; }
+        /// <summary>False: GetDataCounts is not answered, so the app's count check does nothing.</summary>
+        public bool ServesCounts = true;
 
         /// <summary>Serves dataFolder (null: DefaultDataFolder) on 127.0.0.1:port (0: a free port); returns the API base URL.</summary>
         public string Start(string dataFolder = null, int port = 0)
@@ -169,7 +171,7 @@ namespace ZenreNex.Server
                     res["DocumentCategoryList"] = Out(Changed("documentcategories"));
                     res["DocumentSubCategoryList"] = Out(Changed("documentsubcategories"));
                     break;
-                case "GetDataCounts":
+                case "GetDataCounts" when ServesCounts:
                     // What the app holds after a full load: error codes are fetched per stored category, and
                     // each quick reference's content rows are fetched by its id under its kind.
                     var cats = Live("errorcodecategories");

@@ -25,7 +25,9 @@ namespace ZenreNex.Tests
                 return;
             DataFolder = Path.Combine(Path.GetTempPath(), "zenrenex-data-" + Guid.NewGuid().ToString("N"));
             Copy(ApiServer.DefaultDataFolder, DataFolder);
-            server = new ApiServer();
+            // The app's count check runs 30-60 s after a phone's load, when a later phone has the process's HOME:
+            // it would compare and reload that phone's tables in the middle of its test. No test waits for it.
+            server = new ApiServer { ServesCounts = false };
             System.Environment.SetEnvironmentVariable("ZENRENEX_BASE_URL", server.Start(DataFolder));
         }
 
