@@ -67,7 +67,7 @@ namespace ZenreNex.Tests
                 announcements[0]["AnnouncementTitle"] = "Price list updated";
                 announcements[2]["IsDeleted"] = true;
                 announcements[0]["UpdatedDate"] = announcements[2]["UpdatedDate"] = stamp;
-                // one added as one is deleted: the served count stays, so a count check left over from an earlier phone reloads nothing
+                // one added as one is deleted: the merge takes in new items too
                 var added = (JObject)announcements[1].DeepClone();
                 added["AnnouncementID"] = 104;
                 added["AnnouncementTitle"] = "Training dates announced";
